@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Hides the gift entry for good once the sale has been bought, checked every frame.
+/// </summary>
+public class GiftHide : MonoBehaviour {
+
+	void Update () {
+        if (PlayerData.HasBuySale)
+        { 
+            gameObject.SetActiveRecursively(false);
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class SceneManager {
+    public static int UILevel = 0;
+
+    public static string LoadingLevel = "Loading";
+    public static int NextSceneLevel = -1;
+	
+    /// <summary>
+    /// Scene index 0 is the UI scene, matching UILevel.
+    /// </summary>
+    public static bool isUIScene { get { return (Application.loadedLevel == 0); } }
+	
+    /// <summary>
+    /// Every scene switch passes through the Loading scene, which reads NextSceneLevel.
+    /// </summary>
+    public static void MoveToUI(WindowName wn = WindowName.SelectLevelWin) {
+        GlobalData.startWindowName = wn;
+        NextSceneLevel = UILevel;	
+        Application.LoadLevel(LoadingLevel);
+    }
+
+    public static void MoveToGameScene(int sceneLv) {
+        NextSceneLevel = sceneLv;
+        Application.LoadLevel(LoadingLevel);
+    }
+
+    public static SceneMusicType GetMusicType(int lv) {
+        if (lv == 0) {
+            return SceneMusicType.UI;
+        } else if (lv == 8 || lv == 9) {
+            return SceneMusicType.Black;
+        } else {
+            return SceneMusicType.Light;
+        }
+    }
+}
