@@ -8,6 +8,7 @@ public class GameLoader : MonoBehaviour {
 	/// </summary>
 	void Awake()
 	{
+		if (PlayerData.isFirstEnter) PlayerData.isFirstEnter = false;
 		LoadGameObj("AudioManager");
         LoadGameObj("ManagerHub");
         LoadGameObj("UI");

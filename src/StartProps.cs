@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// The start-prop picker.
+/// </summary>
+public class StartProps : MonoBehaviour
+{
+	public StartProp[] props;
+}

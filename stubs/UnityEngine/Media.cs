@@ -1,0 +1,166 @@
+// Stand-in for the Unity engine's rendering, audio, animation and particles: plain data holders
+// with the members the scripts call. Nothing is drawn or heard; AudioSource.Play prints its clip.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Texture : Object
+	{
+		public int width = 256, height = 256;
+	}
+
+	public class Texture2D : Texture
+	{
+		public Color GetPixelBilinear(float u, float v) { return new Color(0, 0, 0, 0); }
+	}
+
+	public class Font : Object { }
+
+	public class Shader : Object
+	{
+		public static int globalMaximumLOD = 600;
+	}
+
+	public class Material : Object
+	{
+		public Color color = Color.white;
+		public Texture mainTexture;
+		readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
+		public Texture GetTexture(string propertyName)
+		{
+			Texture t;
+			return textures.TryGetValue(propertyName, out t) ? t : null;
+		}
+		public void SetTexture(string propertyName, Texture texture) { textures[propertyName] = texture; }
+	}
+
+	public class Renderer : Component
+	{
+		public bool enabled = true;
+		public Material sharedMaterial;
+		Material instance;
+		/// <summary>As in Unity, the first read gives this renderer its own copy of the shared material.</summary>
+		public Material material
+		{
+			get
+			{
+				if (instance == null && sharedMaterial != null) instance = (Material)Instantiate(sharedMaterial);
+				return instance;
+			}
+			set { instance = value; }
+		}
+	}
+
+	public class MeshRenderer : Renderer { }
+
+	public enum CameraClearFlags { Skybox, Depth, Nothing }
+
+	public class Camera : Behaviour
+	{
+		public float depth;
+		public int cullingMask = -1;
+		public Rect rect = new Rect(0, 0, 1, 1);
+		public float orthographicSize = 1f;
+		public float fieldOfView = 60f;
+		public static Camera main { get { return FindMain(); } }
+		public static Camera mainCamera { get { return FindMain(); } }
+		static Camera FindMain()
+		{
+			foreach (GameObject go in Engine.objects)
+			{
+				Camera c = go.GetComponent<Camera>();
+				if (go.tag == "MainCamera" && c != null && c.isActiveAndEnabled) return c;
+			}
+			return null;
+		}
+		public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
+	}
+
+	public class GUITexture : Behaviour
+	{
+		public Texture texture;
+	}
+
+	public class AudioClip : Object
+	{
+		public int samples = 44100;
+		public float length = 1f;
+	}
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public bool loop, mute, playOnAwake = true;
+		public float volume = 1f, pitch = 1f;
+		public int timeSamples;
+		public bool isPlaying { get; private set; }
+		void Awake()
+		{
+			if (playOnAwake && clip != null) Play();
+		}
+		public void Play()
+		{
+			isPlaying = true;
+			timeSamples = 0;
+			Debug.Log("[audio] " + (clip != null ? clip.name : "(none)"));
+		}
+		public void Stop() { isPlaying = false; }
+		public void Pause() { isPlaying = false; }
+	}
+
+	public class AudioListener : Behaviour { }
+
+	public class AnimationState
+	{
+		public string name;
+		public float time, speed = 1f, length = 1f;
+		public bool enabled;
+	}
+
+	public class Animation : Behaviour, IEnumerable
+	{
+		public string[] clips = new string[0];
+		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+		AnimationState State(string name)
+		{
+			AnimationState s;
+			if (!states.TryGetValue(name, out s)) states[name] = s = new AnimationState { name = name };
+			return s;
+		}
+		public AnimationState this[string name] { get { return State(name); } }
+		public bool Play(string name)
+		{
+			foreach (AnimationState s in states.Values) s.enabled = false;
+			State(name).enabled = true;
+			return true;
+		}
+		public bool Play() { return clips.Length > 0 && Play(clips[0]); }
+		public void CrossFade(string name) { Play(name); }
+		public bool IsPlaying(string name) { return State(name).enabled; }
+		public void Rewind(string name) { State(name).time = 0f; }
+		public void Stop() { foreach (AnimationState s in states.Values) s.enabled = false; }
+		public void Sample() { }
+		public IEnumerator GetEnumerator()
+		{
+			foreach (string c in clips) State(c);
+			return new List<AnimationState>(states.Values).GetEnumerator();
+		}
+	}
+
+	public class ParticleSystem : Component
+	{
+		public float duration = 1f;
+		public bool isPlaying { get; private set; }
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
+		public void Simulate(float t) { }
+	}
+
+	public static class Gizmos
+	{
+		public static Color color;
+		public static void DrawSphere(Vector3 center, float radius) { }
+	}
+}

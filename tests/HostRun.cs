@@ -1,0 +1,40 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+/// <summary>
+/// Runs the host as a player would: a fresh process, a prefs file, commands on standard input.
+/// </summary>
+public static class HostRun
+{
+	public static string NewPrefs()
+	{
+		return Path.Combine(Path.GetTempPath(), "kart-test-" + Guid.NewGuid().ToString("N") + ".json");
+	}
+
+	public static string Run(string prefs, params string[] commands)
+	{
+		var psi = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Host.dll") + "\" --prefs \"" + prefs + "\"")
+		{
+			RedirectStandardInput = true,
+			RedirectStandardOutput = true,
+			UseShellExecute = false
+		};
+		using (Process p = Process.Start(psi))
+		{
+			var output = p.StandardOutput.ReadToEndAsync();
+			foreach (string c in commands) p.StandardInput.WriteLine(c);
+			p.StandardInput.Close();
+			p.WaitForExit(120000);
+			return output.Result;
+		}
+	}
+
+	/// <summary>What the last "show" printed.</summary>
+	public static string LastScreen(string output)
+	{
+		int i = output.LastIndexOf("> show");
+		int end = output.IndexOf("\n> ", i + 1);
+		return end < 0 ? output.Substring(i) : output.Substring(i, end - i);
+	}
+}
