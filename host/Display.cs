@@ -1,5 +1,6 @@
 // The host's screen: the active windows and popups as text, top layer first, and the lookup of
-// the object a click or drag goes to.
+// the object a click or drag goes to. Widgets that a panel clips away are not shown; objects
+// that share a name are told apart as NAME#2, NAME#3 in the order they are shown.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -28,13 +29,50 @@ public static class Display
 		return c != null && c.enabled && (b == null || b.isEnabled);
 	}
 
-	public static void Show()
+	static bool Clipped(Transform t)
 	{
+		UIPanel panel = t.GetComponentInParent<UIPanel>();
+		if (panel == null || panel.clipSize.x == 0f) return false;
+		Vector3 p = panel.transform.InverseTransformPoint(t.position);
+		return Math.Abs(p.x - panel.clipOffset.x) > panel.clipSize.x / 2f || Math.Abs(p.y - panel.clipOffset.y) > panel.clipSize.y / 2f;
+	}
+
+	/// <summary>The lines of the screen, and the click targets under the names shown.</summary>
+	static List<string> Lines(Dictionary<string, GameObject> targets)
+	{
+		var lines = new List<string>();
 		foreach (WindowBase w in Windows())
 		{
-			Console.WriteLine("[" + w.winName + "]");
-			Widgets(w.transform, true);
+			lines.Add("[" + w.winName + "]");
+			Widgets(w.transform, true, lines, targets);
 		}
+		return lines;
+	}
+
+	static void Widgets(Transform t, bool top, List<string> lines, Dictionary<string, GameObject> targets)
+	{
+		GameObject go = t.gameObject;
+		if (!go.activeInHierarchy || (!top && go.GetComponent<WindowBase>() != null)) return;
+		if (!Clipped(t))
+		{
+			UILabel label = go.GetComponent<UILabel>();
+			if (label != null && label.enabled) lines.Add("  label " + go.name + ": " + label.text);
+			UISprite sprite = go.GetComponent<UISprite>();
+			if (sprite != null && sprite.enabled) lines.Add("  sprite " + go.name + ": " + sprite.spriteName);
+			if (TakesClick(go))
+			{
+				string name = go.name;
+				for (int i = 2; targets.ContainsKey(name); i++) name = go.name + "#" + i;
+				targets[name] = go;
+				lines.Add("  button " + name);
+			}
+		}
+		foreach (Transform child in t) Widgets(child, false, lines, targets);
+	}
+
+	public static void Show()
+	{
+		foreach (string line in Lines(new Dictionary<string, GameObject>())) Console.WriteLine(line);
 		GameObject car = CarsManager.Instance ? CarsManager.Instance.GetUserCar() : null;
 		if (car != null)
 		{
@@ -44,22 +82,13 @@ public static class Display
 		}
 	}
 
-	static void Widgets(Transform t, bool top)
-	{
-		GameObject go = t.gameObject;
-		if (!go.activeInHierarchy) return;
-		if (!top && go.GetComponent<WindowBase>() != null) return;
-		UILabel label = go.GetComponent<UILabel>();
-		if (label != null && label.enabled) Console.WriteLine("  label " + go.name + ": " + label.text);
-		UISprite sprite = go.GetComponent<UISprite>();
-		if (sprite != null && sprite.enabled) Console.WriteLine("  sprite " + go.name + ": " + sprite.spriteName);
-		if (TakesClick(go)) Console.WriteLine("  button " + go.name);
-		foreach (Transform child in t) Widgets(child, false);
-	}
-
-	/// <summary>The active object of that name that takes a click, top layer first.</summary>
+	/// <summary>The object shown under that name, or else an active one of that name that takes a click.</summary>
 	public static GameObject Find(string name)
 	{
+		var targets = new Dictionary<string, GameObject>();
+		Lines(targets);
+		GameObject go;
+		if (targets.TryGetValue(name, out go)) return go;
 		return Engine.LiveObjects.Where(g => g.name == name && g.activeInHierarchy && TakesClick(g))
 			.OrderByDescending(Rank).FirstOrDefault();
 	}

@@ -38,3 +38,34 @@ public static class HostRun
 		return end < 0 ? output.Substring(i) : output.Substring(i, end - i);
 	}
 }
+
+/// <summary>
+/// Writes a prefs file as a player's earlier runs would have left it.
+/// </summary>
+public static class SavedPrefs
+{
+	static readonly object gate = new object();
+
+	public static string Write(System.Action fill)
+	{
+		string path = HostRun.NewPrefs();
+		lock (gate)
+		{
+			UnityEngine.PlayerPrefs.Open(path);
+			fill();
+			UnityEngine.PlayerPrefs.Save();
+		}
+		return path;
+	}
+
+	public static string TutorialDone(System.Action more = null)
+	{
+		return Write(() =>
+		{
+			UnityEngine.PlayerPrefs.SetInt("PlayerTutorialState", (int)PlayerTutorialState.Finished);
+			UnityEngine.PlayerPrefs.SetInt("FirstEnter", 1);
+			UnityEngine.PlayerPrefs.SetString("EnterTick", System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+			if (more != null) more();
+		});
+	}
+}

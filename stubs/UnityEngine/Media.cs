@@ -89,7 +89,7 @@ namespace UnityEngine
 		public float length = 1f;
 	}
 
-	public class AudioSource : Behaviour
+	public class AudioSource : MonoBehaviour
 	{
 		public AudioClip clip;
 		public bool loop, mute, playOnAwake = true;
