@@ -11,6 +11,7 @@ public class UI3dScene : MonoBehaviour
 	private CharacterName shownChar;
 	private GameObject character;
 	private Transform characterTransform;
+	private GameObject car;
 	private static GameObject saleShow;
 
 	void Awake()
@@ -28,6 +29,25 @@ public class UI3dScene : MonoBehaviour
 		{
 			Destroy(character);
 		}
+		if (from == WindowName.CarData && car)
+		{
+			Destroy(car);
+		}
+	}
+
+	/// <summary>
+	/// Shows the car's "_UI" model, named "car", in the colour the player chose for it.
+	/// </summary>
+	public void ShowCar(CarName cn)
+	{
+		if (car)
+		{
+			Destroy(car);
+		}
+		car = Instantiate(Resources.Load(GameData.GetCarResourceName(cn) + "_UI")) as GameObject;
+		car.name = "car";
+		car.transform.parent = transform;
+		car.GetComponentInChildren<Renderer>().material.color = GameData.GetCarColor(cn, PlayerData.GetCarColorIndex(cn));
 	}
 
 	public CharacterName ShowLeftChar()

@@ -172,6 +172,16 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void SaleWithoutEnoughGemsOpensThePopup()
+	{
+		string output = HostRun.Run(SavedPrefs.TutorialDone(), Boot, "click Close", "click Play", "click Car", "click Left", "click BuyGem",
+			"click Back", "click Gift", "click Buy", "show", "quit");
+		string screen = HostRun.LastScreen(output);
+		Assert.Contains("label Content: 缺少砖石", screen);
+		Assert.Contains("[SaleWin]", screen);
+	}
+
+	[Fact]
 	public void TurntableSpinGivesADrop()
 	{
 		string output = HostRun.Run(HostRun.NewPrefs(), Boot, "click Spin", "show", "click Close", "show", "quit");
