@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Sends a message to every kart.
+/// Sends a message to every kart: its CarController and its AI driver take it as OnMessage.
 /// </summary>
 public class MessageSystem : MonoBehaviour
 {
@@ -12,5 +12,15 @@ public class MessageSystem : MonoBehaviour
 		Instance = this;
 	}
 
-	public void MessageToAllCars(CarMessageType type) { }
+	public void MessageToAllCars(CarMessageType type)
+	{
+		Telegram gram = new Telegram(type);
+		foreach (GameObject car in CarsManager.Instance.carsGameObject)
+		{
+			if (car)
+			{
+				car.SendMessage("OnMessage", gram, SendMessageOptions.DontRequireReceiver);
+			}
+		}
+	}
 }

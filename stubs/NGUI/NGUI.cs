@@ -83,7 +83,9 @@ public class UIButton : MonoBehaviour
 public class UIEventListener : MonoBehaviour
 {
 	public delegate void VoidDelegate(GameObject go);
+	public delegate void BoolDelegate(GameObject go, bool state);
 	public VoidDelegate onClick;
+	public BoolDelegate onPress;
 
 	public static UIEventListener Get(GameObject go)
 	{
@@ -94,6 +96,11 @@ public class UIEventListener : MonoBehaviour
 	void OnClick()
 	{
 		if (onClick != null) onClick(gameObject);
+	}
+
+	void OnPress(bool pressed)
+	{
+		if (onPress != null) onPress(gameObject, pressed);
 	}
 }
 

@@ -108,6 +108,14 @@ namespace UnityEngine
 		}
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
+		void Update()
+		{
+			if (!isPlaying || clip == null) return;
+			timeSamples += (int)(clip.samples / clip.length * Time.unscaledDeltaTime);
+			if (timeSamples < clip.samples) return;
+			if (loop) timeSamples = 0;
+			else isPlaying = false;
+		}
 	}
 
 	public class AudioListener : Behaviour { }
