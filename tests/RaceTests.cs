@@ -1,0 +1,147 @@
+using System.Collections.Generic;
+using Xunit;
+
+public class RaceTests
+{
+	/// <summary>Prefs of a player past the tutorial, steering by tilt, with the levels open.</summary>
+	public static string Player(int stars = 200)
+	{
+		return SavedPrefs.TutorialDone(() =>
+		{
+			UnityEngine.PlayerPrefs.SetInt("controlType", (int)ControlType.Acceleration);
+			EncryptedPlayerPrefs.SetInt("allStars", stars);
+		});
+	}
+
+	/// <summary>From the start screen to the level's start; page is the level select page.</summary>
+	public static string Race(string prefs, int page, string level, params string[] commands)
+	{
+		var all = new List<string> { "wait 4", "click Close", "click Play", "click Mission" };
+		for (int i = 0; i < page; i++)
+		{
+			all.Add("click Right");
+			all.Add("wait 1");
+		}
+		all.Add("click " + level);
+		all.Add("click GameStart");
+		all.AddRange(commands);
+		all.Add("quit");
+		return HostRun.Run(prefs, all.ToArray());
+	}
+
+	static string Between(string output, string from, string to)
+	{
+		int a = output.IndexOf(from);
+		int b = output.IndexOf(to, a + 1);
+		return output.Substring(a, (b < 0 ? output.Length : b) - a);
+	}
+
+	[Fact]
+	public void RacingLevelFromCountdownToRewards()
+	{
+		string output = Race(Player(), 0, "Level#3", "wait 1.5", "show", "wait 3.2", "show", "wait 1", "show", "click Skip", "steer 0.47",
+			"wait 19", "show", "wait 20", "click Continue", "show", "click GetObjectWin", "wait 1", "show", "click Next", "wait 1", "show");
+		Assert.DoesNotContain("Exception", output);
+		Assert.Contains("label Count: 3", Between(output, "> wait 1.5", "> wait 3.2"));
+		string picker = Between(output, "> wait 3.2", "> wait 1\n");
+		Assert.Contains("button Skip", picker);
+		string frozen = Between(output, "> wait 1\n", "> click Skip");
+		Assert.Contains(Between(picker, "label Time:", "\n"), frozen);
+		string lap2 = Between(output, "> wait 19", "> wait 20");
+		Assert.Contains("label Message: final lap!", lap2);
+		Assert.Contains("label Lap: 2/2", lap2);
+		Assert.Contains("label Rank: 1/6", lap2);
+		string record = Between(output, "> click Continue", "> click GetObjectWin");
+		Assert.Contains("[GetObjectWin]", record);
+		Assert.Contains("sprite Item2: car03", record);
+		string reward = Between(output, "> click GetObjectWin", "> click Next");
+		Assert.Contains("label Rank: 第1", reward);
+		Assert.Contains("label Coin: 1160", reward);
+		Assert.Contains("Get Drop: 3 ,1", reward);
+		string select = HostRun.LastScreen(output);
+		Assert.Contains("[SelectLevelWin]", select);
+		Assert.Contains("label Star: 203", select);
+	}
+
+	[Fact]
+	public void ResultsListRanksDriversTimesAndSaveTheBest()
+	{
+		string prefs = Player();
+		string output = Race(prefs, 0, "Level#3", "wait 5.5", "click Skip", "steer 0.47", "wait 48", "show", "quit");
+		string screen = HostRun.LastScreen(output);
+		Assert.Contains("[RecordWin]", screen);
+		Assert.Contains("label Name: 莱特", screen);
+		Assert.Equal(6, screen.Split("label Time:").Length - 1);
+		string best = Between(screen, "label BestTime:", "\n");
+		string again = HostRun.LastScreen(HostRun.Run(prefs, "wait 4", "click Close", "click Play", "click Mission", "click Level#3", "show", "quit"));
+		Assert.Contains(best, again);
+		Assert.Contains("sprite Star3: star", again);
+	}
+
+	[Fact]
+	public void RetrySpendsEnergyAndRestarts()
+	{
+		string output = Race(Player(), 0, "Level#3", "wait 5.5", "click Skip", "steer 0.47", "wait 40", "click Continue",
+			"click GetObjectWin", "wait 1", "click Retry", "wait 2", "show", "click Pause", "show");
+		Assert.Equal(2, output.Split("[analytics] PlayLevel 2").Length - 1);
+		Assert.Contains("[GameUI]", Between(output, "> wait 2", "> click Pause"));
+		Assert.Contains("label Energy: 8", HostRun.LastScreen(output));
+	}
+
+	[Fact]
+	public void TimingLevelIsThePlayerAlone()
+	{
+		string output = Race(Player(), 1, "Level#2", "wait 5.5", "show", "click Skip", "steer 0.47", "wait 40", "show");
+		Assert.DoesNotContain("AI_", output);
+		Assert.Contains("label Rank: 1", HostRun.LastScreen(output));
+		Assert.Contains("[RecordWin]", HostRun.LastScreen(output));
+	}
+
+	[Fact]
+	public void KnockoutTakesOutTheLastKartEveryFifteenSeconds()
+	{
+		string output = Race(Player(), 0, "Level#5", "wait 2", "click DialogWin", "wait 4", "click Skip", "steer 0.47",
+			"wait 25", "show", "wait 5.5", "show", "wait 62", "show");
+		string countdown = Between(output, "> wait 25", "> wait 5.5");
+		Assert.Contains("label KnockOut: ", countdown);
+		Assert.Contains("已被淘汰!", Between(output, "> wait 5.5", "> wait 62"));
+		Assert.Equal(5, output.Split("is Knockout!").Length - 1);
+		Assert.Contains("[RecordWin]", HostRun.LastScreen(output));
+	}
+
+	[Fact]
+	public void CoinLevelCountsCoinsIntoTheReward()
+	{
+		string output = Race(Player(), 0, "Level#6", "wait 2", "click DialogWin", "wait 4", "click Skip", "steer 0.47",
+			"wait 20", "show", "wait 20", "show", "click Continue", "wait 1", "show");
+		int coins = int.Parse(Between(Between(output, "> wait 20", "> wait 20\n> show"), "label Coins: ", "\n").Substring(13));
+		Assert.True(coins > 0);
+		string reward = Between(output, "[GetObjectWin]", "sprite Item2");
+		int coinReward = int.Parse(Between(reward, "label Num: +", "\n").Substring(12));
+		Assert.True(coinReward >= 220 + 5 * coins);
+	}
+
+	[Fact]
+	public void WrongWayWarnsThenRespawns()
+	{
+		string output = Race(Player(), 0, "Level#3", "wait 5.5", "click Skip", "steer 1", "wait 4", "steer 0", "show", "wait 8");
+		Assert.Contains("label Message: wrong direction!", HostRun.LastScreen(output));
+		Assert.DoesNotContain("Exception", output);
+		Assert.Contains("Checke_If_Wrong_Direction", output);
+		Assert.Contains("Relive!!!", output);
+	}
+
+	[Fact]
+	public void PauseResumeSettingRestartAndExit()
+	{
+		string output = Race(Player(), 0, "Level#3", "wait 5.5", "click Skip", "wait 1", "click Pause", "show", "click Resume", "show",
+			"background", "show", "click Setting", "show", "click Back", "show", "click Restart", "wait 2", "click Pause", "click Exit", "wait 1", "show");
+		Assert.Contains("[Pause]", Between(output, "> click Pause", "> click Resume"));
+		Assert.Contains("[GameUI]", Between(output, "> click Resume", "> background"));
+		Assert.Contains("[Pause]", Between(output, "> background", "> click Setting"));
+		Assert.Contains("[Setting]", Between(output, "> click Setting", "> click Back"));
+		Assert.Contains("[Pause]", Between(output, "> click Back", "> click Restart"));
+		Assert.Equal(2, output.Split("[analytics] PlayLevel 2").Length - 1);
+		Assert.Contains("[SelectLevelWin]", HostRun.LastScreen(output));
+	}
+}
