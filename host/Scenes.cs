@@ -96,6 +96,13 @@ public static class Scenes
 				.Select(i => Make("Start" + path + "_" + i, OnPath(path, 3f + (5 - i) * 2f, i % 2 == 0 ? -1.5f : 1.5f), 93f + (5 - i) * 2f).transform).ToArray();
 			GameObject[] points = Enumerable.Range(0, 3)
 				.Select(i => Make("PropPoint" + path + "_" + i, OnPath(path, 90f * (i + 1)), 0f, false)).ToArray();
+			foreach (GameObject point in points)
+			{
+				SphereCollider area = point.AddComponent<SphereCollider>();
+				area.isTrigger = true;
+				area.radius = 3f;
+				point.AddComponent<PropPoint>();
+			}
 			GameObject wall = Make("Obstacles" + path, Vector3.zero, 0f, false);
 			wall.AddComponent<BoxCollider>().size = new Vector3(Radius[p - 1], 2f, Radius[p - 1]);
 			Vector3[] coinPos = Enumerable.Range(0, 8).Select(i => OnPath(path, 45f * i + 30f)).ToArray();

@@ -7,6 +7,8 @@ using UnityEngine;
 /// </summary>
 public class AIPlayer : MonoBehaviour
 {
+	/// <summary>The angle to the target, in degrees, at which the AI steers fully before CarTools.AISteerFactor.</summary>
+	public float fullSteerAngle = 30f;
 	public float throttle;
 	public float steering;
 
@@ -78,7 +80,7 @@ public class AIPlayer : MonoBehaviour
 		}
 		Vector3 to = mgr.wayPoints[tools.curIdx] - transform.position;
 		float angle = Mathf.DeltaAngle(transform.eulerAngles.y, Quaternion.LookRotation(to).eulerAngles.y);
-		steering = Mathf.Clamp(angle / CarController.TurnRate * tools.AISteerFactor, -1f, 1f);
+		steering = Mathf.Clamp(angle / fullSteerAngle * tools.AISteerFactor, -1f, 1f);
 		float limit = mgr.GetMaxSpeed(tools.curIdx);
 		CarController controller = GetComponent<CarController>();
 		throttle = limit > 0f ? Mathf.Min(1f, limit / 3.6f / controller.maxSpeed) : 1f;

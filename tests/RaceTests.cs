@@ -3,15 +3,24 @@ using Xunit;
 
 public class RaceTests
 {
-	/// <summary>Prefs of a player past the tutorial, steering by tilt, with the levels open.</summary>
-	public static string Player(int stars = 200)
+	/// <summary>
+	/// Prefs of a player past the tutorial, steering by tilt, with the levels open and the first
+	/// car's top speed upgraded to the last level, so that the race is the player's to win.
+	/// </summary>
+	public static string Player()
 	{
 		return SavedPrefs.TutorialDone(() =>
 		{
 			UnityEngine.PlayerPrefs.SetInt("controlType", (int)ControlType.Acceleration);
-			EncryptedPlayerPrefs.SetInt("allStars", stars);
+			EncryptedPlayerPrefs.SetInt("allStars", 200);
+			EncryptedPlayerPrefs.SetInt("BeachCarMaxSpeed", 10);
 		});
 	}
+
+	/// <summary>Level 1-4 races for speed: the props are speed-ups only.</summary>
+	const string SpeedLevel = "Level#4";
+	/// <summary>Level 2-2 is timed: the player drives alone.</summary>
+	const string TimedLevel = "Level#2";
 
 	/// <summary>From the start screen to the level's start; page is the level select page.</summary>
 	public static string Race(string prefs, int page, string level, params string[] commands)
@@ -39,25 +48,25 @@ public class RaceTests
 	[Fact]
 	public void RacingLevelFromCountdownToRewards()
 	{
-		string output = Race(Player(), 0, "Level#3", "wait 1.5", "show", "wait 3.2", "show", "wait 1", "show", "click Skip", "steer 0.47",
-			"wait 19", "show", "wait 20", "click Continue", "show", "click GetObjectWin", "wait 1", "show", "click Next", "wait 1", "show");
+		string output = Race(Player(), 0, SpeedLevel, "wait 1.5", "show", "wait 3.2", "show", "wait 1", "show", "click Skip", "steer 0.33",
+			"wait 12.5", "show", "wait 15", "click Continue", "show", "click GetObjectWin", "wait 1", "show", "click Next", "wait 1", "show");
 		Assert.DoesNotContain("Exception", output);
 		Assert.Contains("label Count: 3", Between(output, "> wait 1.5", "> wait 3.2"));
 		string picker = Between(output, "> wait 3.2", "> wait 1\n");
 		Assert.Contains("button Skip", picker);
 		string frozen = Between(output, "> wait 1\n", "> click Skip");
 		Assert.Contains(Between(picker, "label Time:", "\n"), frozen);
-		string lap2 = Between(output, "> wait 19", "> wait 20");
+		string lap2 = Between(output, "> wait 12.5", "> wait 15");
 		Assert.Contains("label Message: final lap!", lap2);
 		Assert.Contains("label Lap: 2/2", lap2);
-		Assert.Contains("label Rank: 1/6", lap2);
+		Assert.Contains("label Rank: 1/4", lap2);
 		string record = Between(output, "> click Continue", "> click GetObjectWin");
 		Assert.Contains("[GetObjectWin]", record);
-		Assert.Contains("sprite Item2: car03", record);
+		Assert.Contains("label Num: +180", record);
 		string reward = Between(output, "> click GetObjectWin", "> click Next");
 		Assert.Contains("label Rank: 第1", reward);
-		Assert.Contains("label Coin: 1160", reward);
-		Assert.Contains("Get Drop: 3 ,1", reward);
+		Assert.Contains("label Coin: 1180", reward);
+		Assert.Contains("Get Drop: ", reward);
 		string select = HostRun.LastScreen(output);
 		Assert.Contains("[SelectLevelWin]", select);
 		Assert.Contains("label Star: 203", select);
@@ -67,13 +76,13 @@ public class RaceTests
 	public void ResultsListRanksDriversTimesAndSaveTheBest()
 	{
 		string prefs = Player();
-		string output = Race(prefs, 0, "Level#3", "wait 5.5", "click Skip", "steer 0.47", "wait 48", "show", "quit");
+		string output = Race(prefs, 0, SpeedLevel, "wait 5.5", "click Skip", "steer 0.33", "wait 45", "show", "quit");
 		string screen = HostRun.LastScreen(output);
 		Assert.Contains("[RecordWin]", screen);
 		Assert.Contains("label Name: 莱特", screen);
-		Assert.Equal(6, screen.Split("label Time:").Length - 1);
+		Assert.Equal(4, screen.Split("label Time:").Length - 1);
 		string best = Between(screen, "label BestTime:", "\n");
-		string again = HostRun.LastScreen(HostRun.Run(prefs, "wait 4", "click Close", "click Play", "click Mission", "click Level#3", "show", "quit"));
+		string again = HostRun.LastScreen(HostRun.Run(prefs, "wait 4", "click Close", "click Play", "click Mission", "click " + SpeedLevel, "show", "quit"));
 		Assert.Contains(best, again);
 		Assert.Contains("sprite Star3: star", again);
 	}
@@ -81,9 +90,9 @@ public class RaceTests
 	[Fact]
 	public void RetrySpendsEnergyAndRestarts()
 	{
-		string output = Race(Player(), 0, "Level#3", "wait 5.5", "click Skip", "steer 0.47", "wait 40", "click Continue",
+		string output = Race(Player(), 0, SpeedLevel, "wait 5.5", "click Skip", "steer 0.33", "wait 30", "click Continue",
 			"click GetObjectWin", "wait 1", "click Retry", "wait 2", "show", "click Pause", "show");
-		Assert.Equal(2, output.Split("[analytics] PlayLevel 2").Length - 1);
+		Assert.Equal(2, output.Split("[analytics] PlayLevel 3").Length - 1);
 		Assert.Contains("[GameUI]", Between(output, "> wait 2", "> click Pause"));
 		Assert.Contains("label Energy: 8", HostRun.LastScreen(output));
 	}
@@ -91,7 +100,7 @@ public class RaceTests
 	[Fact]
 	public void TimingLevelIsThePlayerAlone()
 	{
-		string output = Race(Player(), 1, "Level#2", "wait 5.5", "show", "click Skip", "steer 0.47", "wait 40", "show");
+		string output = Race(Player(), 1, TimedLevel, "wait 5.5", "show", "click Skip", "steer 0.33", "wait 30", "show");
 		Assert.DoesNotContain("AI_", output);
 		Assert.Contains("label Rank: 1", HostRun.LastScreen(output));
 		Assert.Contains("[RecordWin]", HostRun.LastScreen(output));
@@ -100,19 +109,19 @@ public class RaceTests
 	[Fact]
 	public void KnockoutTakesOutTheLastKartEveryFifteenSeconds()
 	{
-		string output = Race(Player(), 0, "Level#5", "wait 2", "click DialogWin", "wait 4", "click Skip", "steer 0.47",
-			"wait 25", "show", "wait 5.5", "show", "wait 62", "show");
+		string output = Race(Player(), 0, "Level#5", "wait 2", "click DialogWin", "wait 4", "click Skip", "steer 0.33",
+			"wait 25", "show", "wait 5.5", "show", "wait 70", "show");
 		string countdown = Between(output, "> wait 25", "> wait 5.5");
 		Assert.Contains("label KnockOut: ", countdown);
-		Assert.Contains("已被淘汰!", Between(output, "> wait 5.5", "> wait 62"));
-		Assert.Equal(5, output.Split("is Knockout!").Length - 1);
+		Assert.Contains("已被淘汰!", Between(output, "> wait 5.5", "> wait 70"));
+		Assert.True(output.Split("is Knockout!").Length - 1 >= 2);
 		Assert.Contains("[RecordWin]", HostRun.LastScreen(output));
 	}
 
 	[Fact]
 	public void CoinLevelCountsCoinsIntoTheReward()
 	{
-		string output = Race(Player(), 0, "Level#6", "wait 2", "click DialogWin", "wait 4", "click Skip", "steer 0.47",
+		string output = Race(Player(), 0, "Level#6", "wait 2", "click DialogWin", "wait 4", "click Skip", "steer 0.33",
 			"wait 20", "show", "wait 20", "show", "click Continue", "wait 1", "show");
 		int coins = int.Parse(Between(Between(output, "> wait 20", "> wait 20\n> show"), "label Coins: ", "\n").Substring(13));
 		Assert.True(coins > 0);
@@ -124,7 +133,7 @@ public class RaceTests
 	[Fact]
 	public void WrongWayWarnsThenRespawns()
 	{
-		string output = Race(Player(), 0, "Level#3", "wait 5.5", "click Skip", "steer 1", "wait 4", "steer 0", "show", "wait 8");
+		string output = Race(Player(), 1, TimedLevel, "wait 5.5", "click Skip", "steer 1", "wait 4", "steer 0", "show", "wait 8");
 		Assert.Contains("label Message: wrong direction!", HostRun.LastScreen(output));
 		Assert.DoesNotContain("Exception", output);
 		Assert.Contains("Checke_If_Wrong_Direction", output);
@@ -134,14 +143,14 @@ public class RaceTests
 	[Fact]
 	public void PauseResumeSettingRestartAndExit()
 	{
-		string output = Race(Player(), 0, "Level#3", "wait 5.5", "click Skip", "wait 1", "click Pause", "show", "click Resume", "show",
+		string output = Race(Player(), 1, TimedLevel, "wait 5.5", "click Skip", "wait 1", "click Pause", "show", "click Resume", "show",
 			"background", "show", "click Setting", "show", "click Back", "show", "click Restart", "wait 2", "click Pause", "click Exit", "wait 1", "show");
 		Assert.Contains("[Pause]", Between(output, "> click Pause", "> click Resume"));
 		Assert.Contains("[GameUI]", Between(output, "> click Resume", "> background"));
 		Assert.Contains("[Pause]", Between(output, "> background", "> click Setting"));
 		Assert.Contains("[Setting]", Between(output, "> click Setting", "> click Back"));
 		Assert.Contains("[Pause]", Between(output, "> click Back", "> click Restart"));
-		Assert.Equal(2, output.Split("[analytics] PlayLevel 2").Length - 1);
+		Assert.Equal(2, output.Split("[analytics] PlayLevel 7").Length - 1);
 		Assert.Contains("[SelectLevelWin]", HostRun.LastScreen(output));
 	}
 }

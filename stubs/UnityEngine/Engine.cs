@@ -43,6 +43,7 @@ namespace UnityEngine
 		internal static readonly List<PendingInvoke> invokes = new List<PendingInvoke>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static readonly List<Object> pendingDestroy = new List<Object>();
+		internal static readonly List<Tuple<Object, float>> timedDestroy = new List<Tuple<Object, float>>();
 		internal static int pendingLevel = -1;
 		internal static AsyncOperation pendingAsync;
 		static float fixedTimeAhead;
@@ -352,6 +353,11 @@ namespace UnityEngine
 		static void FinishFrame()
 		{
 			RunCoroutines(true);
+			foreach (var due in timedDestroy.Where(d => d.Item2 <= Time.time).ToList())
+			{
+				timedDestroy.Remove(due);
+				pendingDestroy.Add(due.Item1);
+			}
 			foreach (Object o in pendingDestroy.ToArray()) DestroyNow(o);
 			pendingDestroy.Clear();
 			if (pendingLevel >= 0)

@@ -60,6 +60,12 @@ namespace UnityEngine
 			Engine.pendingDestroy.Add(obj);
 		}
 
+		/// <summary>Destroys the object t seconds of game time from now.</summary>
+		public static void Destroy(Object obj, float t)
+		{
+			Engine.timedDestroy.Add(Tuple.Create(obj, Time.time + t));
+		}
+
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component).gameObject;

@@ -1,6 +1,6 @@
 // Stand-in for the vehicle-physics package (CarController, CarDynamics, Axles, Wheel,
 // SoundController, CarCameras): a kinematic kart. Speed rises with throttle towards the top speed
-// that CarSetUp gives it, brakes, turns by steering times handling, and sets the rigidbody's
+// that CarSetUp gives it, brakes, turns by steering times handling (a turning circle, whatever the speed), and sets the rigidbody's
 // velocity along its heading. The player's kart auto-accelerates once the race is on and steers
 // from the input as PlayerData.controlType says; an AI kart takes throttle and steering from its
 // AIPlayer.
@@ -8,8 +8,8 @@ using UnityEngine;
 
 public class CarController : MonoBehaviour
 {
-	/// <summary>Degrees a second at full steering and handling 1.</summary>
-	public const float TurnRate = 45f;
+	/// <summary>Turning radius in metres at full steering and handling 1; it widens as either drops.</summary>
+	public const float MinRadius = 10f;
 
 	public bool isUserControl;
 	public float steering;
@@ -108,7 +108,7 @@ public class CarController : MonoBehaviour
 		}
 		else
 		{
-			transform.Rotate(0f, steering * handling * TurnRate * dt, 0f);
+			transform.Rotate(0f, steering * handling * speed / MinRadius * Mathf.Rad2Deg * dt, 0f);
 		}
 		body.velocity = transform.forward * speed;
 	}
