@@ -44,7 +44,7 @@ public static class HostRun
 /// </summary>
 public static class SavedPrefs
 {
-	static readonly object gate = new object();
+	public static readonly object gate = new object();
 
 	public static string Write(System.Action fill)
 	{
