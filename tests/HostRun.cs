@@ -30,6 +30,14 @@ public static class HostRun
 		}
 	}
 
+	/// <summary>The output from the first "from" up to the next "to" after it.</summary>
+	public static string Between(string output, string from, string to)
+	{
+		int a = output.IndexOf(from);
+		int b = output.IndexOf(to, a + 1);
+		return output.Substring(a, (b < 0 ? output.Length : b) - a);
+	}
+
 	/// <summary>What the last "show" printed.</summary>
 	public static string LastScreen(string output)
 	{

@@ -38,12 +38,6 @@ public class RaceTests
 		return HostRun.Run(prefs, all.ToArray());
 	}
 
-	static string Between(string output, string from, string to)
-	{
-		int a = output.IndexOf(from);
-		int b = output.IndexOf(to, a + 1);
-		return output.Substring(a, (b < 0 ? output.Length : b) - a);
-	}
 
 	[Fact]
 	public void RacingLevelFromCountdownToRewards()
@@ -51,19 +45,19 @@ public class RaceTests
 		string output = Race(Player(), 0, SpeedLevel, "wait 1.5", "show", "wait 3.2", "show", "wait 1", "show", "click Skip", "steer 0.33",
 			"wait 12.5", "show", "wait 15", "click Continue", "show", "click GetObjectWin", "wait 1", "show", "click Next", "wait 1", "show");
 		Assert.DoesNotContain("Exception", output);
-		Assert.Contains("label Count: 3", Between(output, "> wait 1.5", "> wait 3.2"));
-		string picker = Between(output, "> wait 3.2", "> wait 1\n");
+		Assert.Contains("label Count: 3", HostRun.Between(output, "> wait 1.5", "> wait 3.2"));
+		string picker = HostRun.Between(output, "> wait 3.2", "> wait 1\n");
 		Assert.Contains("button Skip", picker);
-		string frozen = Between(output, "> wait 1\n", "> click Skip");
-		Assert.Contains(Between(picker, "label Time:", "\n"), frozen);
-		string lap2 = Between(output, "> wait 12.5", "> wait 15");
+		string frozen = HostRun.Between(output, "> wait 1\n", "> click Skip");
+		Assert.Contains(HostRun.Between(picker, "label Time:", "\n"), frozen);
+		string lap2 = HostRun.Between(output, "> wait 12.5", "> wait 15");
 		Assert.Contains("label Message: final lap!", lap2);
 		Assert.Contains("label Lap: 2/2", lap2);
 		Assert.Contains("label Rank: 1/4", lap2);
-		string record = Between(output, "> click Continue", "> click GetObjectWin");
+		string record = HostRun.Between(output, "> click Continue", "> click GetObjectWin");
 		Assert.Contains("[GetObjectWin]", record);
 		Assert.Contains("label Num: +180", record);
-		string reward = Between(output, "> click GetObjectWin", "> click Next");
+		string reward = HostRun.Between(output, "> click GetObjectWin", "> click Next");
 		Assert.Contains("label Rank: 第1", reward);
 		Assert.Contains("label Coin: 1180", reward);
 		Assert.Contains("Get Drop: ", reward);
@@ -81,7 +75,7 @@ public class RaceTests
 		Assert.Contains("[RecordWin]", screen);
 		Assert.Contains("label Name: 莱特", screen);
 		Assert.Equal(4, screen.Split("label Time:").Length - 1);
-		string best = Between(screen, "label BestTime:", "\n");
+		string best = HostRun.Between(screen, "label BestTime:", "\n");
 		string again = HostRun.LastScreen(HostRun.Run(prefs, "wait 4", "click Close", "click Play", "click Mission", "click " + SpeedLevel, "show", "quit"));
 		Assert.Contains(best, again);
 		Assert.Contains("sprite Star3: star", again);
@@ -93,7 +87,7 @@ public class RaceTests
 		string output = Race(Player(), 0, SpeedLevel, "wait 5.5", "click Skip", "steer 0.33", "wait 30", "click Continue",
 			"click GetObjectWin", "wait 1", "click Retry", "wait 2", "show", "click Pause", "show");
 		Assert.Equal(2, output.Split("[analytics] PlayLevel 3").Length - 1);
-		Assert.Contains("[GameUI]", Between(output, "> wait 2", "> click Pause"));
+		Assert.Contains("[GameUI]", HostRun.Between(output, "> wait 2", "> click Pause"));
 		Assert.Contains("label Energy: 8", HostRun.LastScreen(output));
 	}
 
@@ -111,9 +105,9 @@ public class RaceTests
 	{
 		string output = Race(Player(), 0, "Level#5", "wait 2", "click DialogWin", "wait 4", "click Skip", "steer 0.33",
 			"wait 25", "show", "wait 5.5", "show", "wait 70", "show");
-		string countdown = Between(output, "> wait 25", "> wait 5.5");
+		string countdown = HostRun.Between(output, "> wait 25", "> wait 5.5");
 		Assert.Contains("label KnockOut: ", countdown);
-		Assert.Contains("已被淘汰!", Between(output, "> wait 5.5", "> wait 70"));
+		Assert.Contains("已被淘汰!", HostRun.Between(output, "> wait 5.5", "> wait 70"));
 		Assert.True(output.Split("is Knockout!").Length - 1 >= 2);
 		Assert.Contains("[RecordWin]", HostRun.LastScreen(output));
 	}
@@ -123,10 +117,10 @@ public class RaceTests
 	{
 		string output = Race(Player(), 0, "Level#6", "wait 2", "click DialogWin", "wait 4", "click Skip", "steer 0.33",
 			"wait 20", "show", "wait 20", "show", "click Continue", "wait 1", "show");
-		int coins = int.Parse(Between(Between(output, "> wait 20", "> wait 20\n> show"), "label Coins: ", "\n").Substring(13));
+		int coins = int.Parse(HostRun.Between(HostRun.Between(output, "> wait 20", "> wait 20\n> show"), "label Coins: ", "\n").Substring(13));
 		Assert.True(coins > 0);
-		string reward = Between(output, "[GetObjectWin]", "sprite Item2");
-		int coinReward = int.Parse(Between(reward, "label Num: +", "\n").Substring(12));
+		string reward = HostRun.Between(output, "[GetObjectWin]", "sprite Item2");
+		int coinReward = int.Parse(HostRun.Between(reward, "label Num: +", "\n").Substring(12));
 		Assert.True(coinReward >= 220 + 5 * coins);
 	}
 
@@ -145,11 +139,11 @@ public class RaceTests
 	{
 		string output = Race(Player(), 1, TimedLevel, "wait 5.5", "click Skip", "wait 1", "click Pause", "show", "click Resume", "show",
 			"background", "show", "click Setting", "show", "click Back", "show", "click Restart", "wait 2", "click Pause", "click Exit", "wait 1", "show");
-		Assert.Contains("[Pause]", Between(output, "> click Pause", "> click Resume"));
-		Assert.Contains("[GameUI]", Between(output, "> click Resume", "> background"));
-		Assert.Contains("[Pause]", Between(output, "> background", "> click Setting"));
-		Assert.Contains("[Setting]", Between(output, "> click Setting", "> click Back"));
-		Assert.Contains("[Pause]", Between(output, "> click Back", "> click Restart"));
+		Assert.Contains("[Pause]", HostRun.Between(output, "> click Pause", "> click Resume"));
+		Assert.Contains("[GameUI]", HostRun.Between(output, "> click Resume", "> background"));
+		Assert.Contains("[Pause]", HostRun.Between(output, "> background", "> click Setting"));
+		Assert.Contains("[Setting]", HostRun.Between(output, "> click Setting", "> click Back"));
+		Assert.Contains("[Pause]", HostRun.Between(output, "> click Back", "> click Restart"));
 		Assert.Equal(2, output.Split("[analytics] PlayLevel 7").Length - 1);
 		Assert.Contains("[SelectLevelWin]", HostRun.LastScreen(output));
 	}

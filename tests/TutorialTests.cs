@@ -2,12 +2,6 @@ using Xunit;
 
 public class TutorialTests
 {
-	static string Between(string output, string from, string to)
-	{
-		int a = output.IndexOf(from);
-		int b = output.IndexOf(to, a + 1);
-		return output.Substring(a, (b < 0 ? output.Length : b) - a);
-	}
 
 	[Fact]
 	public void LevelZeroTeachesSteeringAndBrakeThenLeadsToLevelOne()
@@ -17,16 +11,16 @@ public class TutorialTests
 			"click Acceleration", "steer 0.33", "wait 6.5", "show", "wait 2", "show", "click DialogWin", "click DialogWin", "click DialogWin",
 			"wait 0.02", "show", "click RightBrake", "show", "click DialogWin", "wait 60", "click Continue", "click GetObjectWin", "wait 1", "click Next", "wait 1", "show", "quit");
 		Assert.DoesNotContain("Exception", output);
-		Assert.Contains("label Line: 嗨,你来了", Between(output, "> wait 1", "> click DialogWin"));
-		Assert.Contains("button Acceleration", Between(output, "> click DialogWin", "> click Acceleration"));
-		string lesson = Between(output, "> wait 6.5", "> wait 2");
+		Assert.Contains("label Line: 嗨,你来了", HostRun.Between(output, "> wait 1", "> click DialogWin"));
+		Assert.Contains("button Acceleration", HostRun.Between(output, "> click DialogWin", "> click Acceleration"));
+		string lesson = HostRun.Between(output, "> wait 6.5", "> wait 2");
 		Assert.Contains("label Line: 你不熟悉吗?旋转屏幕控制车辆转向.", lesson);
-		Assert.Contains(Between(lesson, "label Time:", "\n"), Between(output, "> wait 2", "> click DialogWin"));
-		Assert.Contains("sprite Arrow: arrow", Between(output, "> wait 0.02", "> click RightBrake"));
-		Assert.Contains("label Line: 记住", Between(output, "> click RightBrake", "> wait 60"));
+		Assert.Contains(HostRun.Between(lesson, "label Time:", "\n"), HostRun.Between(output, "> wait 2", "> click DialogWin"));
+		Assert.Contains("sprite Arrow: arrow", HostRun.Between(output, "> wait 0.02", "> click RightBrake"));
+		Assert.Contains("label Line: 记住", HostRun.Between(output, "> click RightBrake", "> wait 60"));
 		Assert.Contains("NewComer finished!", output);
 		Assert.Contains("[RecordWin]", output + "[RecordWin]");
-		Assert.Contains("[analytics] PlayLevel 1", Between(output, "> click Next", "> quit"));
+		Assert.Contains("[analytics] PlayLevel 1", HostRun.Between(output, "> click Next", "> quit"));
 		Assert.Contains("label Line: 哈哈哈", HostRun.LastScreen(output));
 	}
 
@@ -49,9 +43,9 @@ public class TutorialTests
 			"wait 4.6", "show", "click DialogWin", "wait 0.02", "show", "click Shield", "click DialogWin", "steer 0.33", "wait 90",
 			"click Continue", "click GetObjectWin", "wait 1", "click Next", "wait 1", "show", "quit");
 		Assert.DoesNotContain("Exception", output);
-		Assert.Contains("label Line: 哈哈哈", Between(output, "> wait 1", "> click DialogWin"));
-		Assert.Contains("label Line: 在这个关卡", Between(output, "> wait 4.6", "> click DialogWin"));
-		Assert.Contains("button Shield", Between(output, "> wait 0.02", "> click Shield"));
+		Assert.Contains("label Line: 哈哈哈", HostRun.Between(output, "> wait 1", "> click DialogWin"));
+		Assert.Contains("label Line: 在这个关卡", HostRun.Between(output, "> wait 4.6", "> click DialogWin"));
+		Assert.Contains("button Shield", HostRun.Between(output, "> wait 0.02", "> click Shield"));
 		Assert.Contains("Level1 finished!", output);
 		Assert.Contains("[SelectLevelWin]", HostRun.LastScreen(output));
 		string again = HostRun.Run(prefs, "wait 4", "click Close", "click Play", "show", "quit");
@@ -64,8 +58,8 @@ public class TutorialTests
 		string output = RaceTests.Race(RaceTests.Player(), 1, "Level#6", "wait 2", "show", "click DialogWin", "wait 4.6", "click Skip",
 			"steer 0.33", "wait 60", "show", "click DialogWin", "wait 1", "show");
 		Assert.DoesNotContain("Exception", output);
-		Assert.Contains("label Line: 让我测试一下你的技巧!", Between(output, "> wait 2", "> click DialogWin"));
-		string answer = Between(output, "> wait 60", "> click DialogWin");
+		Assert.Contains("label Line: 让我测试一下你的技巧!", HostRun.Between(output, "> wait 2", "> click DialogWin"));
+		string answer = HostRun.Between(output, "> wait 60", "> click DialogWin");
 		Assert.True(answer.Contains("label Line: 我们现在可以打败夏洛克了!") || answer.Contains("label Line: 你需要多加练习."), answer);
 		Assert.Contains("[RecordWin]", HostRun.LastScreen(output));
 	}

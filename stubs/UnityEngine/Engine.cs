@@ -50,8 +50,6 @@ namespace UnityEngine
 
 		/// <summary>Builds the objects of a scene by its index; set by the host.</summary>
 		public static Action<int> SceneBuilder;
-		/// <summary>How many exceptions the scripts threw (each is printed, as Unity does).</summary>
-		public static int ExceptionCount;
 
 		public static IEnumerable<GameObject> LiveObjects { get { return objects; } }
 
@@ -212,7 +210,6 @@ namespace UnityEngine
 
 		public static void LogException(Exception e)
 		{
-			ExceptionCount++;
 			Console.WriteLine(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
 		}
 
@@ -307,7 +304,6 @@ namespace UnityEngine
 		/// <summary>One frame of 0.02 s of real time.</summary>
 		public static void RunFrame()
 		{
-			Time.frameCount++;
 			Time.unscaledDeltaTime = FrameTime;
 			Time.realtimeSinceStartup += FrameTime;
 			float dt = FrameTime * Time.timeScale;
@@ -434,6 +430,5 @@ namespace UnityEngine
 		public static float realtimeSinceStartup { get; internal set; }
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1f;
-		public static int frameCount { get; internal set; }
 	}
 }

@@ -6,10 +6,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Texture : Object
-	{
-		public int width = 256, height = 256;
-	}
+	public class Texture : Object { }
 
 	public class Texture2D : Texture
 	{
@@ -55,15 +52,11 @@ namespace UnityEngine
 
 	public class MeshRenderer : Renderer { }
 
-	public enum CameraClearFlags { Skybox, Depth, Nothing }
-
 	public class Camera : Behaviour
 	{
 		public float depth;
-		public int cullingMask = -1;
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public float orthographicSize = 1f;
-		public float fieldOfView = 60f;
 		public static Camera main { get { return FindMain(); } }
 		public static Camera mainCamera { get { return FindMain(); } }
 		static Camera FindMain()
@@ -92,8 +85,7 @@ namespace UnityEngine
 	public class AudioSource : MonoBehaviour
 	{
 		public AudioClip clip;
-		public bool loop, mute, playOnAwake = true;
-		public float volume = 1f, pitch = 1f;
+		public bool loop, playOnAwake = true;
 		public int timeSamples;
 		public bool isPlaying { get; private set; }
 		void Awake()
@@ -107,7 +99,6 @@ namespace UnityEngine
 			Debug.Log("[audio] " + (clip != null ? clip.name : "(none)"));
 		}
 		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
 		void Update()
 		{
 			if (!isPlaying || clip == null) return;
@@ -117,8 +108,6 @@ namespace UnityEngine
 			else isPlaying = false;
 		}
 	}
-
-	public class AudioListener : Behaviour { }
 
 	public class AnimationState
 	{
@@ -144,11 +133,9 @@ namespace UnityEngine
 			State(name).enabled = true;
 			return true;
 		}
-		public bool Play() { return clips.Length > 0 && Play(clips[0]); }
 		public void CrossFade(string name) { Play(name); }
 		public bool IsPlaying(string name) { return State(name).enabled; }
 		public void Rewind(string name) { State(name).time = 0f; }
-		public void Stop() { foreach (AnimationState s in states.Values) s.enabled = false; }
 		public void Sample() { }
 		public IEnumerator GetEnumerator()
 		{

@@ -7,25 +7,17 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, VelocityChange }
-
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
 		public float mass = 1f;
-		public bool isKinematic;
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 
 		public void AddExplosionForce(float force, Vector3 position, float radius, float upwardsModifier)
 		{
 			Vector3 dir = transform.position - position + Vector3.up * upwardsModifier;
 			velocity += dir.normalized * (force / Mathf.Max(mass, 1f) * Time.fixedDeltaTime);
-		}
-		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-		{
-			velocity += mode == ForceMode.VelocityChange ? force : force / Mathf.Max(mass, 0.001f) * Time.fixedDeltaTime;
 		}
 	}
 
@@ -118,7 +110,7 @@ namespace UnityEngine
 			foreach (GameObject go in Engine.objects.ToArray())
 			{
 				Rigidbody rb = go.activeInHierarchy ? go.GetComponent<Rigidbody>() : null;
-				if (rb == null || rb.isKinematic) continue;
+				if (rb == null) continue;
 				go.transform.position += rb.velocity * dt;
 				Vector3 w = rb.angularVelocity;
 				if (w.sqrMagnitude > 0f)

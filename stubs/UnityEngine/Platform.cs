@@ -41,7 +41,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static int loadedLevel { get; internal set; }
-		public static string loadedLevelName { get { return Settings.scenes[loadedLevel]; } }
 		public static bool isPlaying { get { return true; } }
 		public static bool quitRequested { get; private set; }
 
@@ -85,7 +84,6 @@ namespace UnityEngine
 	{
 		static Dictionary<string, int> layers = new Dictionary<string, int>();
 		internal static List<string> scenes = new List<string>();
-		public static List<string> tags = new List<string>();
 
 		public static void Load(string path)
 		{
@@ -93,7 +91,6 @@ namespace UnityEngine
 			{
 				layers = doc.RootElement.GetProperty("layers").EnumerateObject().ToDictionary(p => p.Name, p => p.Value.GetInt32());
 				scenes = doc.RootElement.GetProperty("scenes").EnumerateArray().Select(e => e.GetString()).ToList();
-				tags = doc.RootElement.GetProperty("tags").EnumerateArray().Select(e => e.GetString()).ToList();
 			}
 		}
 		public static int Layer(string name)

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
-
 	public class Transform : Component, IEnumerable
 	{
 		internal Transform parentT;
@@ -37,8 +35,6 @@ namespace UnityEngine
 		}
 
 		public Transform root { get { return parentT == null ? this : parentT.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int i) { return children[i]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 		public Transform Find(string name)
 		{
