@@ -77,4 +77,11 @@ public class GarageTests
 		Assert.Contains("label Next: MAX", screen);
 		Assert.DoesNotContain("button LevelUp", screen);
 	}
+
+	[Fact]
+	public void TheTopSpeedUpgradeIsFeltInTheRace()
+	{
+		string output = RaceTests.Race(RaceTests.Player(), 1, "Level#2", "wait 5.5", "click Skip", "steer 0.33", "wait 6", "show");
+		Assert.Contains(", speed 19.4", HostRun.LastScreen(output));
+	}
 }

@@ -121,6 +121,16 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void BuyingEnergyWithoutEnoughGemsOpensThePopup()
+	{
+		string output = HostRun.Run(NoEnergy(), Boot, "click Close", "click Play", "click Car", "click Right", "click BuyGem", "click Right",
+			"click BuyGem", "click Right", "click BuyGem", "click Back", "click Mission", "click Level", "click GameStart", "click Buy", "show", "quit");
+		string screen = HostRun.LastScreen(output);
+		Assert.Contains("label Content: 缺少砖石", screen);
+		Assert.Contains("[BuyEnergy]", screen);
+	}
+
+	[Fact]
 	public void DriverSelectBrowsesBuysWithGiftsAndSelects()
 	{
 		string prefs = SavedPrefs.TutorialDone(() => PlayerData.SetDropNum(8, 8));
