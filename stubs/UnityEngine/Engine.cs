@@ -142,7 +142,7 @@ namespace UnityEngine
 					else
 					{
 						foreach (Coroutine co in coroutines) if (co.owner == mb) co.done = true;
-						if (mb.enabled) Call(mb, "OnDisable", null);
+						if (mb.enabled && mb.awoken) Call(mb, "OnDisable", null);
 					}
 				}
 			}
