@@ -82,14 +82,12 @@ public static class Display
 		}
 	}
 
-	/// <summary>The object shown under that name, or else an active one of that name that takes a click.</summary>
+	/// <summary>The object that show lists under that name.</summary>
 	public static GameObject Find(string name)
 	{
 		var targets = new Dictionary<string, GameObject>();
 		Lines(targets);
 		GameObject go;
-		if (targets.TryGetValue(name, out go)) return go;
-		return Engine.LiveObjects.Where(g => g.name == name && g.activeInHierarchy && TakesClick(g))
-			.OrderByDescending(Rank).FirstOrDefault();
+		return targets.TryGetValue(name, out go) ? go : null;
 	}
 }

@@ -21,11 +21,8 @@ public class UICameraController : MonoBehaviour
 		new Vector3(0, 1, -3)
 	};
 
-	public PositionType current;
-
 	public void SetCamera(PositionType type, bool smooth)
 	{
-		current = type;
 		transform.localPosition = positions[(int)type];
 	}
 }

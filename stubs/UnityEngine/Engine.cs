@@ -21,7 +21,7 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal string method;
-		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		internal IEnumerator routine;
 		internal object waitFor;
 		internal float resumeAt;
 		internal bool done;
@@ -227,7 +227,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				return co;
 			}
-			co.stack.Push(routine);
+			co.routine = routine;
 			coroutines.Add(co);
 			Step(co);
 			return co;
@@ -236,28 +236,17 @@ namespace UnityEngine
 		/// <summary>Runs a coroutine up to its next yield and records what it waits for.</summary>
 		static void Step(Coroutine co)
 		{
-			while (!co.done)
+			bool more;
+			try { more = co.routine.MoveNext(); }
+			catch (Exception e) { LogException(e); more = false; }
+			if (!more)
 			{
-				IEnumerator top = co.stack.Peek();
-				bool more;
-				try { more = top.MoveNext(); }
-				catch (Exception e) { LogException(e); co.done = true; return; }
-				if (!more)
-				{
-					co.stack.Pop();
-					if (co.stack.Count == 0) co.done = true;
-					continue;
-				}
-				object y = top.Current;
-				if (y is IEnumerator)
-				{
-					co.stack.Push((IEnumerator)y);
-					continue;
-				}
-				co.waitFor = y;
-				if (y is WaitForSeconds) co.resumeAt = Time.time + ((WaitForSeconds)y).seconds;
+				co.done = true;
 				return;
 			}
+			object y = co.routine.Current;
+			co.waitFor = y;
+			if (y is WaitForSeconds) co.resumeAt = Time.time + ((WaitForSeconds)y).seconds;
 		}
 
 		static bool Ready(Coroutine co, bool endOfFrame)
@@ -267,7 +256,6 @@ namespace UnityEngine
 			if (y is WaitForEndOfFrame) return false;
 			if (y is WaitForSeconds) return Time.time >= co.resumeAt;
 			if (y is AsyncOperation) return ((AsyncOperation)y).isDone;
-			if (y is Coroutine) return ((Coroutine)y).done;
 			return true;
 		}
 
