@@ -104,10 +104,12 @@ public class RaceTests
 	public void KnockoutTakesOutTheLastKartEveryFifteenSeconds()
 	{
 		string output = Race(Player(), 0, "Level#5", "wait 2", "click DialogWin", "wait 4", "click Skip", "steer 0.33",
-			"wait 25", "show", "wait 5.5", "show", "wait 70", "show");
-		string countdown = HostRun.Between(output, "> wait 25", "> wait 5.5");
+			"wait 25", "show", "wait 4.7", "show", "wait 15", "show", "wait 55", "show");
+		string countdown = HostRun.Between(output, "> wait 25", "> wait 4.7");
 		Assert.Contains("label KnockOut: ", countdown);
-		Assert.Contains("已被淘汰!", HostRun.Between(output, "> wait 5.5", "> wait 70"));
+		// An AI's missile may leave the player facing the wrong way, and that warning replaces the
+		// message; so it is looked for just after each of the first two knockouts.
+		Assert.Contains("已被淘汰!", HostRun.Between(output, "> wait 4.7", "> wait 55"));
 		Assert.True(output.Split("is Knockout!").Length - 1 >= 2);
 		Assert.Contains("[RecordWin]", HostRun.LastScreen(output));
 	}

@@ -19,7 +19,6 @@ public class TutorialTests
 		Assert.Contains("sprite Arrow: arrow", HostRun.Between(output, "> wait 0.02", "> click RightBrake"));
 		Assert.Contains("label Line: 记住", HostRun.Between(output, "> click RightBrake", "> wait 60"));
 		Assert.Contains("NewComer finished!", output);
-		Assert.Contains("[RecordWin]", output + "[RecordWin]");
 		Assert.Contains("[analytics] PlayLevel 1", HostRun.Between(output, "> click Next", "> quit"));
 		Assert.Contains("label Line: 哈哈哈", HostRun.LastScreen(output));
 	}
