@@ -103,7 +103,7 @@ public static class Program
 		if (x != 0f)
 		{
 			float px = x < 0f ? Screen.width * 0.25f : Screen.width * 0.75f;
-			Input.heldTouches.Add(new Touch { position = new Vector2(px, Screen.height * 0.5f), phase = TouchPhase.Stationary });
+			Input.heldTouches.Add(new Touch { position = new Vector2(px, Screen.height * 0.5f) });
 		}
 	}
 }

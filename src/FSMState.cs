@@ -6,8 +6,6 @@ public abstract class FSMState
 	protected StateID stateID;
 	protected AIPlayer aiPlayer;
 
-	public StateID ID { get { return stateID; } }
-
 	protected FSMState(AIPlayer aiPlayer)
 	{
 		this.aiPlayer = aiPlayer;

@@ -54,7 +54,6 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public float depth;
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public float orthographicSize = 1f;
 		public static Camera main { get { return FindMain(); } }

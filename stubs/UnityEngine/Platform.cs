@@ -15,14 +15,11 @@ namespace UnityEngine
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 	}
 
-	public enum KeyCode { None, Escape, Space, Return }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum KeyCode { Escape }
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
-		public TouchPhase phase;
 	}
 
 	/// <summary>Input as the host sets it: keys pressed this frame, the tilt and held touches.</summary>
