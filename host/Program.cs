@@ -95,14 +95,14 @@ public static class Program
 		target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 	}
 
-	/// <summary>The tilt, and a touch held on the side the steering points to.</summary>
+	/// <summary>The tilt, and a touch held on the side the steering points to, as far from the middle as X says.</summary>
 	static void Steer(float x)
 	{
 		Input.acceleration = new Vector3(x, 0f, 0f);
 		Input.heldTouches.Clear();
 		if (x != 0f)
 		{
-			float px = x < 0f ? Screen.width * 0.25f : Screen.width * 0.75f;
+			float px = Screen.width * (x + 1f) / 2f;
 			Input.heldTouches.Add(new Touch { position = new Vector2(px, Screen.height * 0.5f) });
 		}
 	}

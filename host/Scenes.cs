@@ -84,6 +84,8 @@ public static class Scenes
 		PropPointsManager propPoints = Make("PropPointsManager", Vector3.zero, 0f, false).AddComponent<PropPointsManager>();
 		ObstacleManager obstacles = Make("ObstacleManager", Vector3.zero, 0f, false).AddComponent<ObstacleManager>();
 		CoinManager coins = Make("CoinManager", Vector3.zero, 0f, false).AddComponent<CoinManager>();
+		// The paths share one ring, so its coins are laid once.
+		coins.pos = Enumerable.Range(0, 8).Select(i => OnPath(1, 45f * i + 30f)).ToArray();
 		for (int p = 1; p <= 3; p++)
 		{
 			int path = p;
@@ -105,8 +107,6 @@ public static class Scenes
 			}
 			GameObject wall = Make("Obstacles" + path, Vector3.zero, 0f, false);
 			wall.AddComponent<BoxCollider>().size = new Vector3(Radius[p - 1], 2f, Radius[p - 1]);
-			Vector3[] coinPos = Enumerable.Range(0, 8).Select(i => OnPath(path, 45f * i + 30f)).ToArray();
-			coins.pos = (coins.pos ?? new Vector3[0]).Concat(coinPos).ToArray();
 			switch (p)
 			{
 				case 1: waypoints.pathA = wps; start.path1 = slots; propPoints.path1Points = points; obstacles.path1Colliders = wall; break;

@@ -25,14 +25,18 @@ public class CarSetUp : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The player's kart reads each stat at PlayerData's upgrade level; an AI kart reads all of them
-	/// at lv. Speeds are kept in km/h and driven in metres a second.
+	/// The player's kart takes the colour chosen in the garage and reads each stat at PlayerData's
+	/// upgrade level; an AI kart reads all of them at lv. Speeds are kept in km/h and driven in metres a second.
 	/// </summary>
 	public void InitCar(int lv, bool isPlayer)
 	{
 		CarController controller = GetComponent<CarController>();
 		controller.isUserControl = isPlayer;
 		GetComponent<AIPlayer>().enabled = !isPlayer;
+		if (isPlayer)
+		{
+			GetComponentInChildren<Renderer>().material.color = GameData.GetCarColor(carName, PlayerData.GetCarColorIndex(carName));
+		}
 		GameData data = Singleton<GameData>.Instance;
 		controller.maxSpeed = data.GetCarLvData(carName, CarUpadeteType.MaxSpeed, Level(lv, isPlayer, CarUpadeteType.MaxSpeed)) / 3.6f;
 		controller.accelerationTime = data.GetCarLvData(carName, CarUpadeteType.Acceleration, Level(lv, isPlayer, CarUpadeteType.Acceleration));

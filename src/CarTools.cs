@@ -463,6 +463,8 @@ public class CarTools : MonoBehaviour
 			return;
 		}
 		
+		// Ranks are taken while the kart still stands at the lap's end, for RecordResult.
+		CarsManager.Instance.CheckCarsRank();
 		// Progress wraps to the first waypoint for the next lap.
 		curIdx = 0;
 	

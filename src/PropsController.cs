@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// A kart's props: the one it holds and how many, using it, and the effect of another kart's
 /// prop on it. The player uses a prop with the display's button; an AI kart a moment after it
-/// picks one up. Shield and invincibility block attacks.
+/// picks one up. Shield, invincibility and invisibility block attacks.
 /// </summary>
 public class PropsController : MonoBehaviour
 {
@@ -23,6 +23,7 @@ public class PropsController : MonoBehaviour
 	private float slow = 1f;
 	private bool shield;
 	private bool invincible;
+	private bool invisible;
 	private GameObject guard;
 
 	void Awake()
@@ -98,6 +99,7 @@ public class PropsController : MonoBehaviour
 				Invoke("EndShield", props.shieldTime);
 				break;
 			case PropType.Invisible:
+				invisible = true;
 				tools.SetTransparent();
 				tools.SetLayer(CarTools.LAYER_STEALTH);
 				Guard(props.GetNinjutsu());
@@ -190,7 +192,7 @@ public class PropsController : MonoBehaviour
 	/// <summary>The effect on this kart of a prop that another kart, or its own mine or banana, hit it with.</summary>
 	public void OnPropAttack(PropType type, GameObject from)
 	{
-		if (tools.isDead || shield || invincible)
+		if (tools.isDead || shield || invincible || invisible)
 		{
 			return;
 		}
@@ -329,6 +331,7 @@ public class PropsController : MonoBehaviour
 
 	void EndInvisible()
 	{
+		invisible = false;
 		tools.ResetMat();
 		tools.SetDefaultLayer();
 		EndGuard();

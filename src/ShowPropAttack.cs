@@ -10,17 +10,22 @@ public class ShowPropAttack : MonoBehaviour
 
 	public void ShowUserAttackMessage(PropType prop, CharacterName[] targets)
 	{
-		Show("你用" + PropName(prop) + "攻击了" + string.Join(",", targets));
+		Show("你用" + PropName(prop) + "攻击了" + string.Join(",", System.Array.ConvertAll(targets, DriverName)));
 	}
 
 	public void ShowUnderAttackMessage(CharacterName from, PropType prop)
 	{
-		Show(from + "用" + PropName(prop) + "攻击了你");
+		Show(DriverName(from) + "用" + PropName(prop) + "攻击了你");
 	}
 
 	public void BoomrangMessage(PropType prop)
 	{
 		Show("你被自己的" + PropName(prop) + "击中了");
+	}
+
+	string DriverName(CharacterName driver)
+	{
+		return Singleton<GameData>.Instance.characterData[(int)driver].name;
 	}
 
 	string PropName(PropType prop)

@@ -71,10 +71,10 @@ public class PropRuleTests
 	static PropsController Props(GameObject car) { return car.GetComponent<PropsController>(); }
 	static CarTools Tools(GameObject car) { return car.GetComponent<CarTools>(); }
 	static float Speed(GameObject car) { return car.GetComponent<CarController>().speedFactor; }
-	static GameObject Ranked(int rank) { CarsManager.Instance.CheckCarsRank(); return CarsManager.Instance.GetGameObjectByRank(rank); }
+	internal static GameObject Ranked(int rank) { CarsManager.Instance.CheckCarsRank(); return CarsManager.Instance.GetGameObjectByRank(rank); }
 	static string Attack() { return UIManager.Instance.GetWindow(WindowName.GameUI).GetComponent<GameUIWin>().showPropAttack.label.text; }
 
-	static void InRace(Action test)
+	internal static void InRace(Action test)
 	{
 		lock (SavedPrefs.gate)
 		{
@@ -90,20 +90,23 @@ public class PropRuleTests
 		Props(Player).UseProp(PropType.SimpleMissile);
 		Props(Player).UseProp(PropType.SeekerMissile);
 		Assert.True(Tools(front).isDead && Tools(leader).isDead);
-		Assert.Contains("攻击了", Attack());
+		Assert.Matches("^你用追踪导弹攻击了[^A-Za-z]+$", Attack());
 		Assert.False(Tools(Ranked(2) == front ? Ranked(3) : Ranked(2)).isDead);
 		Frames(5f);
 		Assert.False(Tools(front).isDead || Tools(leader).isDead);
+		Props(Player).OnPropAttack(PropType.SimpleMissile, leader);
+		Assert.Matches("^[^A-Za-z]+用导弹攻击了你$", Attack());
 	});
 
 	[Fact]
-	public void ShieldAndInvincibilityBlockAttacks() => InRace(() =>
+	public void ShieldInvincibilityAndInvisibilityBlockAttacks() => InRace(() =>
 	{
-		GameObject shielded = Ranked(1), invincible = Ranked(2), open = Ranked(3);
+		GameObject shielded = Ranked(1), invincible = Ranked(2), open = Ranked(3), invisible = Ranked(4);
 		Props(shielded).UseProp(PropType.Shield);
 		Props(invincible).UseProp(PropType.InvincibleSpeedUp);
-		foreach (GameObject car in new[] { shielded, invincible, open }) Props(car).OnPropAttack(PropType.SimpleMissile, Player);
-		Assert.False(Tools(shielded).isDead || Tools(invincible).isDead);
+		Props(invisible).UseProp(PropType.Invisible);
+		foreach (GameObject car in new[] { shielded, invincible, open, invisible }) Props(car).OnPropAttack(PropType.SimpleMissile, Player);
+		Assert.False(Tools(shielded).isDead || Tools(invincible).isDead || Tools(invisible).isDead);
 		Assert.True(Tools(open).isDead);
 		Assert.True(Speed(invincible) > 1f);
 	});
@@ -126,6 +129,21 @@ public class PropRuleTests
 		Assert.Equal(0.1f, Speed(leader));
 		Assert.Equal(0.5f, Speed(front));
 		Assert.Equal(1f, Speed(Ranked(2) == front ? Ranked(3) : Ranked(2)));
+	});
+
+	[Fact]
+	public void BalloonSlowsTheKartInFrontUnderASwingingBalloon() => InRace(() =>
+	{
+		GameObject front = CarsManager.Instance.GetFrontCar(Player);
+		StringWriter log = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(log);
+		Props(Player).UseProp(PropType.Balloon);
+		Frames(1f);
+		Console.SetOut(console);
+		Assert.Equal(0.1f, Speed(front));
+		Assert.NotNull(front.GetComponentInChildren<Balloon>());
+		Assert.DoesNotContain("Exception", log.ToString());
 	});
 
 	[Fact]

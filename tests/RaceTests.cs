@@ -92,6 +92,17 @@ public class RaceTests
 	}
 
 	[Fact]
+	public void AKartCrossingTheLineForItsLastLapFinishesAtItsRankThere() => PropRuleTests.InRace(() =>
+	{
+		CarTools last = PropRuleTests.Ranked(6).GetComponent<CarTools>();
+		last.round = GameManager.Instance.TotalLaps - 1;
+		last.curIdx = WayPointsMgr.Instance.wayPoints.Length - 1;
+		last.OnEnterFinishZone();
+		Assert.NotNull(GameManager.Instance.GetRecord()[0]);
+		Assert.Null(GameManager.Instance.GetRecord()[5]);
+	});
+
+	[Fact]
 	public void TimingLevelIsThePlayerAlone()
 	{
 		string output = Race(Player(), 1, TimedLevel, "wait 5.5", "show", "click Skip", "steer 0.33", "wait 30", "show");
@@ -118,9 +129,9 @@ public class RaceTests
 	public void CoinLevelCountsCoinsIntoTheReward()
 	{
 		string output = Race(Player(), 0, "Level#6", "wait 2", "click DialogWin", "wait 4", "click Skip", "steer 0.33",
-			"wait 20", "show", "wait 20", "show", "click Continue", "wait 1", "show");
-		int coins = int.Parse(HostRun.Between(HostRun.Between(output, "> wait 20", "> wait 20\n> show"), "label Coins: ", "\n").Substring(13));
-		Assert.True(coins > 0);
+			"wait 2.8", "show", "wait 37.2", "show", "click Continue", "wait 1", "show");
+		int coins = int.Parse(HostRun.Between(HostRun.Between(output, "> wait 2.8", "> wait 37.2"), "label Coins: ", "\n").Substring(13));
+		Assert.Equal(1, coins);
 		string reward = HostRun.Between(output, "[GetObjectWin]", "sprite Item2");
 		int coinReward = int.Parse(HostRun.Between(reward, "label Num: +", "\n").Substring(12));
 		Assert.True(coinReward >= 220 + 5 * coins);

@@ -274,7 +274,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in behaviours.ToArray())
 			{
 				if (!mb.isActiveAndEnabled || !mb.awoken) continue;
-				if (name == "Update" && !mb.started) continue;
+				if (!mb.started) continue;
 				Call(mb, name, null);
 			}
 		}
@@ -297,6 +297,7 @@ namespace UnityEngine
 			float dt = FrameTime * Time.timeScale;
 
 			fixedTimeAhead += dt;
+			RunStarts();
 			while (fixedTimeAhead >= Time.fixedDeltaTime - 1e-5f)
 			{
 				fixedTimeAhead -= Time.fixedDeltaTime;

@@ -93,7 +93,7 @@ public class CarController : MonoBehaviour
 		float dt = Time.deltaTime;
 		float top = maxSpeed * speedFactor;
 		float target = stopping || brake ? 0f : throttle * top;
-		float rate = target > speed ? top / accelerationTime : (brake ? top : top / 2f);
+		float rate = target > speed ? top / accelerationTime : (brake ? maxSpeed : maxSpeed / 2f);
 		speed = Mathf.MoveTowards(speed, target, rate * dt);
 
 		bool spin = false;
