@@ -104,6 +104,9 @@ public class LevelInfoWin : WindowBase {
             case GameType.Boss:
                 mode.text = "领主模式";
                 break;
+            case GameType.Timing:
+                mode.text = "计时模式";
+                break;
             default:
                 break;
         }

@@ -207,4 +207,13 @@ public class MenuTests
 		Assert.Contains("[TrainingWin]", output);
 		Assert.Contains("[MainWin]", HostRun.LastScreen(output));
 	}
+
+	[Fact]
+	public void TimingLevelInfoNamesItsModeAfterAnotherLevel()
+	{
+		string prefs = SavedPrefs.TutorialDone(() => EncryptedPlayerPrefs.SetInt("allStars", 12));
+		string output = HostRun.Run(prefs, Boot, "click Close", "click Play", "click Mission", "click Right", "wait 1", "click Level#3",
+			"click Back", "click Right", "wait 1", "click Level#2", "show", "quit");
+		Assert.Contains("label Mode: 计时模式", HostRun.LastScreen(output));
+	}
 }
