@@ -79,6 +79,10 @@ public class UIManager : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
+		if (SceneManager.isUIScene)
+		{
+			AudioManager.Instance.LevelLoaded();
+		}
 		if (JustEnter)
 		{
 			Invoke("LoadPlay",3);

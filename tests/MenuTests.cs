@@ -216,4 +216,13 @@ public class MenuTests
 			"click Back", "click Right", "wait 1", "click Level#2", "show", "quit");
 		Assert.Contains("label Mode: 计时模式", HostRun.LastScreen(output));
 	}
+
+	[Fact]
+	public void MenuPlaysItsMusicAtBootAndBackFromARace()
+	{
+		string output = RaceTests.Race(RaceTests.Player(), 0, "Level#3", "wait 5.5", "click Skip", "click Pause", "click Exit", "wait 1");
+		Assert.Equal(1, HostRun.Between(output, "> wait 4", "> click GameStart").Split("[audio] UI").Length - 1);
+		Assert.Equal(1, output.Split("[audio] s1").Length - 1);
+		Assert.Contains("[audio] UI", HostRun.Between(output, "> click Exit", "> quit"));
+	}
 }
