@@ -225,4 +225,12 @@ public class MenuTests
 		Assert.Equal(1, output.Split("[audio] s1").Length - 1);
 		Assert.Contains("[audio] UI", HostRun.Between(output, "> click Exit", "> quit"));
 	}
+
+	[Fact]
+	public void ButtonsClickWithSoundOnOnly()
+	{
+		string output = HostRun.Run(HostRun.NewPrefs(), Boot, "click Close", "click Setting", "click sfx", "wait 1", "click Back", "quit");
+		Assert.Contains("[audio] button", HostRun.Between(output, "> click Close", "> click Setting"));
+		Assert.DoesNotContain("[audio] button", HostRun.Between(output, "> wait 1", "> quit"));
+	}
 }
