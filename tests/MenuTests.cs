@@ -207,4 +207,30 @@ public class MenuTests
 		Assert.Contains("[TrainingWin]", output);
 		Assert.Contains("[MainWin]", HostRun.LastScreen(output));
 	}
+
+	[Fact]
+	public void TimingLevelInfoNamesItsModeAfterAnotherLevel()
+	{
+		string prefs = SavedPrefs.TutorialDone(() => EncryptedPlayerPrefs.SetInt("allStars", 12));
+		string output = HostRun.Run(prefs, Boot, "click Close", "click Play", "click Mission", "click Right", "wait 1", "click Level#3",
+			"click Back", "click Right", "wait 1", "click Level#2", "show", "quit");
+		Assert.Contains("label Mode: 计时模式", HostRun.LastScreen(output));
+	}
+
+	[Fact]
+	public void MenuPlaysItsMusicAtBootAndBackFromARace()
+	{
+		string output = RaceTests.Race(RaceTests.Player(), 0, "Level#3", "wait 5.5", "click Skip", "click Pause", "click Exit", "wait 1");
+		Assert.Equal(1, HostRun.Between(output, "> wait 4", "> click GameStart").Split("[audio] UI").Length - 1);
+		Assert.Equal(1, output.Split("[audio] s1").Length - 1);
+		Assert.Contains("[audio] UI", HostRun.Between(output, "> click Exit", "> quit"));
+	}
+
+	[Fact]
+	public void ButtonsClickWithSoundOnOnly()
+	{
+		string output = HostRun.Run(HostRun.NewPrefs(), Boot, "click Close", "click Setting", "click sfx", "wait 1", "click Back", "quit");
+		Assert.Contains("[audio] button", HostRun.Between(output, "> click Close", "> click Setting"));
+		Assert.DoesNotContain("[audio] button", HostRun.Between(output, "> wait 1", "> quit"));
+	}
 }
