@@ -161,7 +161,7 @@ public class MenuTests
 	{
 		string prefs = HostRun.NewPrefs();
 		string output = HostRun.Run(prefs, Boot, "click Close", "click Setting", "click Right", "click sfx", "click music", "click music", "click Back", "quit");
-		Assert.Contains("[audio] UI", output);
+		Assert.Contains("[audio] UI", HostRun.Between(output, "> click music", "> click Back"));
 		string again = HostRun.Run(prefs, Boot, "click Close", "click Setting", "show", "quit");
 		string screen = HostRun.LastScreen(again);
 		Assert.Contains("label Label: 旋转屏幕转向", screen);

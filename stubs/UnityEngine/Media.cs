@@ -87,7 +87,7 @@ namespace UnityEngine
 		public bool loop, playOnAwake = true;
 		public int timeSamples;
 		public bool isPlaying { get; private set; }
-		void Awake()
+		void OnEnable()
 		{
 			if (playOnAwake && clip != null) Play();
 		}
