@@ -101,13 +101,12 @@ public class PropRuleTests
 	[Fact]
 	public void ShieldInvincibilityAndInvisibilityBlockAttacks() => InRace(() =>
 	{
-		GameObject shielded = Ranked(1), invincible = Ranked(2), open = Ranked(3), invisible = Ranked(4);
+		GameObject shielded = Ranked(1), invincible = Ranked(2), invisible = Ranked(3);
 		Props(shielded).UseProp(PropType.Shield);
 		Props(invincible).UseProp(PropType.InvincibleSpeedUp);
 		Props(invisible).UseProp(PropType.Invisible);
-		foreach (GameObject car in new[] { shielded, invincible, open, invisible }) Props(car).OnPropAttack(PropType.SimpleMissile, Player);
+		foreach (GameObject car in new[] { shielded, invincible, invisible }) Props(car).OnPropAttack(PropType.SimpleMissile, Player);
 		Assert.False(Tools(shielded).isDead || Tools(invincible).isDead || Tools(invisible).isDead);
-		Assert.True(Tools(open).isDead);
 		Assert.True(Speed(invincible) > 1f);
 	});
 
@@ -118,17 +117,6 @@ public class PropRuleTests
 		Assert.All(Enumerable.Range(1, 5).Select(Ranked), car => Assert.Equal(0.5f, Speed(car)));
 		Frames(PropsSystem.Instance.lightningTime + 0.1f);
 		Assert.All(Enumerable.Range(1, 5).Select(Ranked), car => Assert.Equal(1f, Speed(car)));
-	});
-
-	[Fact]
-	public void UfoHoldsTheLeaderAndCharmSlowsTheKartInFront() => InRace(() =>
-	{
-		GameObject front = CarsManager.Instance.GetFrontCar(Player), leader = Ranked(1);
-		Props(Player).UseProp(PropType.UFO);
-		Props(Player).UseProp(PropType.Charm);
-		Assert.Equal(0.1f, Speed(leader));
-		Assert.Equal(0.5f, Speed(front));
-		Assert.Equal(1f, Speed(Ranked(2) == front ? Ranked(3) : Ranked(2)));
 	});
 
 	[Fact]

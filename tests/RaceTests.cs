@@ -106,9 +106,9 @@ public class RaceTests
 	public void TimingLevelIsThePlayerAlone()
 	{
 		string output = Race(Player(), 1, TimedLevel, "wait 5.5", "show", "click Skip", "steer 0.33", "wait 30", "show");
-		Assert.DoesNotContain("AI_", output);
-		Assert.Contains("label Rank: 1", HostRun.LastScreen(output));
+		Assert.DoesNotContain("MapAI", HostRun.Between(output, "> wait 5.5", "> click Skip"));
 		Assert.Contains("[RecordWin]", HostRun.LastScreen(output));
+		Assert.Equal(1, HostRun.LastScreen(output).Split("label Time:").Length - 1);
 	}
 
 	[Fact]

@@ -116,7 +116,6 @@ public class TweenScale : MonoBehaviour
 public static class RealTime
 {
 	public static float deltaTime { get { return Time.unscaledDeltaTime; } }
-	public static float time { get { return Time.realtimeSinceStartup; } }
 }
 
 public static class NGUITools

@@ -24,13 +24,7 @@ namespace UnityEngine
 	{
 		public Color color = Color.white;
 		public Texture mainTexture;
-		readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
-		public Texture GetTexture(string propertyName)
-		{
-			Texture t;
-			return textures.TryGetValue(propertyName, out t) ? t : null;
-		}
-		public void SetTexture(string propertyName, Texture texture) { textures[propertyName] = texture; }
+		public Texture GetTexture(string propertyName) { return null; }
 	}
 
 	public class Renderer : Component
@@ -117,7 +111,6 @@ namespace UnityEngine
 
 	public class Animation : Behaviour, IEnumerable
 	{
-		public string[] clips = new string[0];
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		AnimationState State(string name)
 		{
@@ -138,7 +131,6 @@ namespace UnityEngine
 		public void Sample() { }
 		public IEnumerator GetEnumerator()
 		{
-			foreach (string c in clips) State(c);
 			return new List<AnimationState>(states.Values).GetEnumerator();
 		}
 	}

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's platform side: Debug, Input, Application, Screen, SystemInfo,
-// PlayerPrefs (a plain JSON file) and the project settings (layers, tags, scenes).
+// PlayerPrefs (a plain JSON file) and the project settings (layers, scenes).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -76,7 +76,7 @@ namespace UnityEngine
 		public static int graphicsMemorySize = 256;
 	}
 
-	/// <summary>The project's settings file: layer and tag names and the scene list.</summary>
+	/// <summary>The project's settings file: layer names and the scene list.</summary>
 	public static class Settings
 	{
 		static Dictionary<string, int> layers = new Dictionary<string, int>();
