@@ -92,6 +92,7 @@ public class AnimationController : MonoBehaviour
 			
 			animCurIdx = ((animCurIdx+1) % animationOrder.Length);
 			
+			mAnimation.Rewind(animationOrder[animCurIdx]);
 			mAnimation.Play(animationOrder[animCurIdx]);	
 			
 		} else {

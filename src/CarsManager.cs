@@ -136,8 +136,8 @@ public class CarsManager : MonoBehaviour {
             return null;
         }
 
-        // Ranks below r are exactly r - 1 distinct values, so the array fills completely. Example:
-        // r = 4 returns the cars ranked 1, 2 and 3.
+        // Cars that have finished hold no rank, so the array is cut to the cars ranked below r.
+        // Example: r = 4 returns the cars ranked 1, 2 and 3.
         GameObject[] cars = new GameObject[r - 1];
         int j = 0;
         for (int i = 0; i < ranks.Length; i++)
@@ -147,6 +147,7 @@ public class CarsManager : MonoBehaviour {
                 cars[j++] = carsGameObject[i];
             }
         }
+        Array.Resize(ref cars, j);
 
         return cars;
     }
@@ -182,15 +183,14 @@ public class CarsManager : MonoBehaviour {
             Vector3 aroundPos = carsGameObject[i].transform.position;
             if ((aroundPos - posUser).sqrMagnitude < distSq)
             {
-                // Returns on the first car in range, even a dead one. Later cars in range are not
-                // checked.
+                // A dead car in range is passed over; the next cars in range are checked.
                 if (!tools[i].isDead)
                 {
                     return true;
                 }
                 else
                 {
-                    return false;
+                    continue;
                 }
             }
         }
@@ -356,7 +356,7 @@ public class CarsManager : MonoBehaviour {
         bool isPlayer = false;
 
         go = null;
-        GetPlayerRank();
+        CheckCarsRank();
 
         for (int i = 0; i < 6; i++)
         {

@@ -58,6 +58,7 @@ public class CharacterAnimation : MonoBehaviour {
 	
 	public void ResetMat()
 	{
+	    Destroy(myRenderer.material);
 	    myRenderer.material = prevMat;
 		
 	}

@@ -183,7 +183,7 @@ public class GameManager : MonoBehaviour {
 	}
 	
 	public void OnApplicationPause () {
-		if(!finishRacing)
+		if(!finishRacing && gameUI != null)
 			gameUI.Pause();
 	}
 

@@ -79,9 +79,8 @@ public class HeadWin : WindowBase
     }
     public void CheckEnergyFullTime()
     {
-        // Once the background is disabled the timer stops updating until something turns it back
-        // on.
-        if (!energyTimeBG.enabled)
+        // The timer stays hidden, and is not worked out, while the energy is full.
+        if (!energyTimeBG.enabled && EnergyManager.IsEnergyFull())
         {
             return;
         }

@@ -26,9 +26,8 @@ public class LevelPage : MonoBehaviour
         int lv = pageIdx * 6;
         for (int i = 0; i < 6; i++)
         {
-            // Stops once the index passes GetLevelNum; an index equal to GetLevelNum still gets a
-            // button.
-            if (lv + i > Singleton<GameData>.Instance.GetLevelNum())
+            // Stops at GetLevelNum, the first index past the last level.
+            if (lv + i >= Singleton<GameData>.Instance.GetLevelNum())
             {
                 break;
             }

@@ -119,10 +119,9 @@ public class MapShow : MonoBehaviour
                 // item gone
                 if (carsGameObjects[i] == null)
                 {
-                    // A missing car clears its marker slot, and return skips the remaining cars
-                    // for this tick.
+                    // A missing car clears its marker slot; the remaining cars are still placed.
                     uiCars[i] = null;
-                    return;
+                    continue;
                 }
 
                 Vector3 pos3 = carsGameObjects[i].transform.position;

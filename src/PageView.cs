@@ -99,7 +99,7 @@ public class PageView : MonoBehaviour {
 			return;
 		}
 		// Speed is in pixels per second. For example, a 5 px delta over 0.02 s gives 250.
-		dragSpeed.addSp(delta.x / Time.deltaTime);
+		dragSpeed.addSp(delta.x / RealTime.deltaTime);
 		SetPosRelative(delta.x);
 	}
 

@@ -434,16 +434,16 @@ public class PlayerData
 		get
 		{
 			// A missing value is seeded with now, so the first read returns the current time. It
-			// is written and parsed in the current culture's format.
+			// is written and parsed in the invariant culture's format.
 			if (string.IsNullOrEmpty(EncryptedPlayerPrefs.GetString("LastEnterTime", string.Empty)))
 			{
 				LastEnterTime = DateTime.Now;
 			}
-			return DateTime.Parse(EncryptedPlayerPrefs.GetString("LastEnterTime", string.Empty));
+			return DateTime.Parse(EncryptedPlayerPrefs.GetString("LastEnterTime", string.Empty), System.Globalization.CultureInfo.InvariantCulture);
 		}
 		set
 		{
-			EncryptedPlayerPrefs.SetString("LastEnterTime", value.ToString());
+			EncryptedPlayerPrefs.SetString("LastEnterTime", value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		}
 	}
 

@@ -6,6 +6,7 @@ public class PopupWin : WindowBase
     public GameObject no;
     public GameObject ok;
     public UILabel content;
+    public int energyPrice;
 
 	public static PopWinContent contentType;
     public static int coinLvCDMinutes = 1;
@@ -15,7 +16,7 @@ public class PopupWin : WindowBase
     private string[] contentStr ={
       "缺少金币,你可以在商店购买金币.",
       "缺少砖石,去商店获得更多砖石?",
-      "缺乏能量,消耗%d砖石购买能量还是等待?",
+      "缺乏能量,消耗{0}砖石购买能量还是等待?",
       "缺少礼物,玩幸运转盘来获得礼物?",
       "缺少汽车零件,玩幸运转盘来获得物品.",
       "关卡可以再次游戏在[ff2020]{0:00}:{1:00}[-]以后.",
@@ -44,7 +45,7 @@ public class PopupWin : WindowBase
         ok.gameObject.SetActiveRecursively(false);
         yes.gameObject.SetActiveRecursively(true);
         no.gameObject.SetActiveRecursively(true);
-        content.text = contentStr[(int)contentType];
+        content.text = string.Format(contentStr[(int)contentType], energyPrice);
     }
 
     public override void OnEscape()

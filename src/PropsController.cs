@@ -155,11 +155,11 @@ public class PropsController : MonoBehaviour
 		return car && car != gameObject ? new GameObject[] { car } : new GameObject[0];
 	}
 
-	/// <summary>The karts ranked ahead; those that have finished hold no rank and leave empty slots.</summary>
+	/// <summary>The karts ranked ahead that are still racing.</summary>
 	GameObject[] FrontAll()
 	{
 		GameObject[] cars = Racing() ? CarsManager.Instance.GetFrontAllCars(gameObject) : null;
-		return cars == null ? new GameObject[0] : System.Array.FindAll(cars, c => c != null);
+		return cars == null ? new GameObject[0] : cars;
 	}
 
 	void Attack(PropType type, GameObject[] targets, GameObject effect)

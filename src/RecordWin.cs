@@ -214,10 +214,14 @@ public class RecordWin : WindowBase
                 ranks[i].rk.color = yellow;
                 ranks[i].name.color = yellow;
                 ranks[i].time.color = yellow;
-                // Best time and stars are written again on every refresh. Neither repeats a
-                // change, because the best time only drops and stars only go up.
+                // The best time is written again on every refresh, and only drops. Stars and their
+                // analytics event are checked once, when the player's row first shows.
                 CheckBestTime(results[i].time);
-                CheckStar(results[i]);
+                if (!foundPlayer)
+                {
+                    CheckStar(results[i]);
+                }
+                foundPlayer = true;
             }
         }
     }

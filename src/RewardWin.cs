@@ -96,8 +96,9 @@ public class RewardWin: WindowBase {
 		ShowStar(GlobalData.starNum);
 
 		// Double bought after Awake: credit the coins a second time and show twice the amount,
-		// e.g. 50 becomes 100.
+		// e.g. 50 becomes 100, once.
 		if(PlayerData.HasBuyDouble && !hasBuyDouble){
+			hasBuyDouble = true;
 			PlayerData.Coin+=coinNum;
 			coinNum = coinNum*2;
 		}

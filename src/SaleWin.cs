@@ -30,9 +30,10 @@ public class SaleWin :WindowBase{
 	}
 	
 	public override void Show (){
-		// Hide runs first, but the window is reactivated on the next line anyway.
+		// A sale already bought or over stays hidden.
 		if(PlayerData.HasBuySale){
 			Hide();
+			return;
 		}
 		gameObject.SetActiveRecursively(true);		
 		UI3dScene.LoadSaleShow();

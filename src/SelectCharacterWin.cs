@@ -102,14 +102,13 @@ public class SelectCharacterWin: WindowBase {
 		if(needPropNum > hasPropNum){
 			PopupWin.contentType = PopWinContent.LackGift;
 			UIManager.Instance.ShowPopup1(WindowName.PopupWin);
-			// This event is logged on the missing-gift path, not on a successful gift purchase.
-			FlurryManager.GetCharacter((int)charName+1,"Gift");
 		}else{
 			// Gifts are consumed only when there are enough; the character is then unlocked with
 			// no coin cost.
 			PlayerData.UseCharacterGift(charName,needPropNum);
 			PlayerData.BuyCharacter(charName);
 			ShowCharInfo();
+			FlurryManager.GetCharacter((int)charName+1,"Gift");
 		}
 	}
 	

@@ -14,7 +14,7 @@ public class ShakeCamera : MonoBehaviour
     {
         if (isCollider)
         {
-            StopCoroutine("ShakeCamera");
+            StopAllCoroutines();
         }
 
         isCollider =true;

@@ -173,12 +173,13 @@ public class MenuTests
 	public void SaleBuysTheBundleForGems()
 	{
 		string output = HostRun.Run(SavedPrefs.TutorialDone(), Boot, "click Close", "click Play", "click Gift", "wait 0.1", "show",
-			"click Buy", "show", "click GetSaleObj", "wait 0.1", "show", "quit");
+			"click Buy", "show", "click GetSaleObj", "wait 0.1", "show", "click Back", "click Gift", "show", "quit");
 		Assert.Contains("label LeftTime: 47:59:5", output);
 		Assert.Contains("[GetSaleObj]", output);
-		string screen = HostRun.LastScreen(output);
+		string screen = HostRun.Between(output, "> click GetSaleObj", "> click Back");
 		Assert.Contains("label Gem: 22", screen);
 		Assert.DoesNotContain("button Gift", screen);
+		Assert.DoesNotContain("[SaleWin]", HostRun.LastScreen(output));
 	}
 
 	[Fact]

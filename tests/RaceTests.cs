@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 using Xunit;
 
 public class RaceTests
@@ -75,6 +76,7 @@ public class RaceTests
 		Assert.Contains("[RecordWin]", screen);
 		Assert.Contains("label Name: 莱特", screen);
 		Assert.Equal(4, screen.Split("label Time:").Length - 1);
+		Assert.Equal(1, output.Split("[analytics] GameResult").Length - 1);
 		string best = HostRun.Between(screen, "label BestTime:", "\n");
 		string again = HostRun.LastScreen(HostRun.Run(prefs, "wait 4", "click Close", "click Play", "click Mission", "click " + SpeedLevel, "show", "quit"));
 		Assert.Contains(best, again);
@@ -100,6 +102,45 @@ public class RaceTests
 		last.OnEnterFinishZone();
 		Assert.NotNull(GameManager.Instance.GetRecord()[0]);
 		Assert.Null(GameManager.Instance.GetRecord()[5]);
+	});
+
+	[Fact]
+	public void KnockoutAndKartsInFrontGoByTheRanksOfTheMoment() => PropRuleTests.InRace(() =>
+	{
+		PropRuleTests.Ranked(1).GetComponent<CarTools>().Finished();
+		GameObject[] front = CarsManager.Instance.GetFrontAllCars(PropRuleTests.Ranked(6));
+		Assert.Equal(4, front.Length);
+		Assert.DoesNotContain(null, front);
+		GameObject wasLast = PropRuleTests.Ranked(6), nowLast = PropRuleTests.Ranked(5), knocked;
+		wasLast.GetComponent<CarTools>().round++;
+		CarsManager.Instance.GetRidLastCar(out knocked);
+		Assert.Same(nowLast, knocked);
+	});
+
+	[Fact]
+	public void DoubleBoughtOnTheRewardScreenCreditsTheCoinsOnce() => PropRuleTests.InRace(() =>
+	{
+		GlobalData.rank = 1;
+		GameManager.Instance.rewardCalc.coinNum = 100;
+		UIManager.Instance.JumpToNextWin(WindowName.RewardWin);
+		int coins = PlayerData.Coin;
+		PlayerData.HasBuyDouble = true;
+		for (int i = 0; i < 2; i++)
+		{
+			UIManager.Instance.ShowPopup1(WindowName.BuyDouble);
+			UIManager.Instance.ClosePopup1();
+		}
+		Assert.Equal(coins + 100, PlayerData.Coin);
+	});
+
+	[Fact]
+	public void HeaderShowsTheEnergyTimeAgainOnceFullEnergyIsSpent() => PropRuleTests.InRace(() =>
+	{
+		HeadWin head = (HeadWin)UIManager.Instance.ShowWindow(WindowName.Head);
+		Assert.False(head.EnergyTimeLeft.enabled);
+		EnergyManager.CostOneEnergy();
+		Engine.RunFrame();
+		Assert.True(head.EnergyTimeLeft.enabled);
 	});
 
 	[Fact]

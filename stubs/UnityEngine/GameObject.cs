@@ -190,5 +190,9 @@ namespace UnityEngine
 		{
 			foreach (Coroutine c in Engine.coroutines) if (c.owner == this && c.method == methodName) c.done = true;
 		}
+		public void StopAllCoroutines()
+		{
+			foreach (Coroutine c in Engine.coroutines) if (c.owner == this) c.done = true;
+		}
 	}
 }
