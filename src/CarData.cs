@@ -39,7 +39,7 @@ public class CarData : WindowBase
 	void ShowCar()
 	{
 		GlobalData.carName = car;
-		carName.text = Singleton<GameData>.Instance.GetCarName(car);
+		carName.text = GameData.Instance.GetCarName(car);
 		UI3dScene.Instance.ShowCar(car);
 		for (int i = 0; i < items.Length; i++)
 		{
@@ -58,8 +58,8 @@ public class CarData : WindowBase
 		}
 		else
 		{
-			priceCoin.text = Singleton<GameData>.Instance.GetCarPriceCoin(car).ToString();
-			priceGem.text = Singleton<GameData>.Instance.GetCarPriceGem(car).ToString();
+			priceCoin.text = GameData.Instance.GetCarPriceCoin(car).ToString();
+			priceGem.text = GameData.Instance.GetCarPriceGem(car).ToString();
 		}
 	}
 
@@ -71,25 +71,25 @@ public class CarData : WindowBase
 
 	public void Left()
 	{
-		int count = Singleton<GameData>.Instance.carInitData.Length;
+		int count = GameData.Instance.carInitData.Length;
 		car = (CarName)(((int)car + count - 1) % count);
 		ShowCar();
 	}
 
 	public void Right()
 	{
-		car = (CarName)(((int)car + 1) % Singleton<GameData>.Instance.carInitData.Length);
+		car = (CarName)(((int)car + 1) % GameData.Instance.carInitData.Length);
 		ShowCar();
 	}
 
 	public void BuyCoin()
 	{
-		Buy(PlayerData.UseCoin(Singleton<GameData>.Instance.GetCarPriceCoin(car)), PopWinContent.LackCoin);
+		Buy(PlayerData.UseCoin(GameData.Instance.GetCarPriceCoin(car)), PopWinContent.LackCoin);
 	}
 
 	public void BuyGem()
 	{
-		Buy(PlayerData.UseGem(Singleton<GameData>.Instance.GetCarPriceGem(car)), PopWinContent.LackGem);
+		Buy(PlayerData.UseGem(GameData.Instance.GetCarPriceGem(car)), PopWinContent.LackGem);
 	}
 
 	void Buy(bool paid, PopWinContent lack)

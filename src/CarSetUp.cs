@@ -37,7 +37,7 @@ public class CarSetUp : MonoBehaviour
 		{
 			GetComponentInChildren<Renderer>().material.color = GameData.GetCarColor(carName, PlayerData.GetCarColorIndex(carName));
 		}
-		GameData data = Singleton<GameData>.Instance;
+		GameData data = GameData.Instance;
 		controller.maxSpeed = data.GetCarLvData(carName, CarUpadeteType.MaxSpeed, Level(lv, isPlayer, CarUpadeteType.MaxSpeed)) / 3.6f;
 		controller.accelerationTime = data.GetCarLvData(carName, CarUpadeteType.Acceleration, Level(lv, isPlayer, CarUpadeteType.Acceleration));
 		controller.handling = data.GetCarLvData(carName, CarUpadeteType.Handling, Level(lv, isPlayer, CarUpadeteType.Handling));

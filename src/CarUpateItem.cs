@@ -14,7 +14,7 @@ public class CarUpateItem : MonoBehaviour
 	{
 		int lv = PlayerData.GetCarLv(car, type);
 		level.text = "Lv" + lv;
-		value.text = Singleton<GameData>.Instance.GetCarLvData(car, type, lv).ToString("0.##");
+		value.text = GameData.Instance.GetCarLvData(car, type, lv).ToString("0.##");
 	}
 
 	public void Info()

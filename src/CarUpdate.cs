@@ -27,7 +27,7 @@ public class CarUpdate : WindowBase
 		car = GlobalData.carName;
 		type = GlobalData.carUpdateType;
 		lv = PlayerData.GetCarLv(car, type);
-		GameData data = Singleton<GameData>.Instance;
+		GameData data = GameData.Instance;
 		title.text = type + " Lv" + lv;
 		now.text = data.GetCarLvData(car, type, lv).ToString("0.##");
 		if (IsMaxLevel())
@@ -63,12 +63,12 @@ public class CarUpdate : WindowBase
 
 	bool IsMaxLevel()
 	{
-		return lv >= Singleton<GameData>.Instance.carLevelupData[(int)car].sPrice.Length;
+		return lv >= GameData.Instance.carLevelupData[(int)car].sPrice.Length;
 	}
 
 	public void LevelUp()
 	{
-		GameData data = Singleton<GameData>.Instance;
+		GameData data = GameData.Instance;
 		int needGold = data.GetCarItemGold(car, type, lv);
 		int needParts = data.GetCarProp(car, lv);
 		int needCommon = data.GetCarCommonProp(car, lv);
@@ -99,7 +99,7 @@ public class CarUpdate : WindowBase
 	/// <summary>Fills the parts the next level needs: the tutorial's gift of parts.</summary>
 	public void SetFull()
 	{
-		GameData data = Singleton<GameData>.Instance;
+		GameData data = GameData.Instance;
 		PlayerData.SetDropNum(OwnPart(), Mathf.Max(PlayerData.GetDropNum(OwnPart()), data.GetCarProp(car, lv)));
 		PlayerData.SetDropNum(CommonPart, Mathf.Max(PlayerData.GetDropNum(CommonPart), data.GetCarCommonProp(car, lv)));
 		Show();

@@ -65,7 +65,7 @@ public class CarsManager : MonoBehaviour {
         // Car
         LoadPlayerCar();
         // Timing mode has only the player, so carsNumber stays 0 and CheckCarsRank returns early.
-        if (Singleton<GameData>.Instance.GetGameType() != GameType.Timing)
+        if (GameData.Instance.GetGameType() != GameType.Timing)
         {
             LoadAICar();
             // Ranks refresh every 0.5s. Callers that need them current call CheckCarsRank first.
@@ -411,7 +411,7 @@ public class CarsManager : MonoBehaviour {
 		carTransform.parent = myTransform;
         // The player starts at the last start slot for the car count. AI car i uses slot i, so the
         // two don't overlap while AI count equals count - 1.
-        int idx = Singleton<GameData>.Instance.GetCarNums() - 1;
+        int idx = GameData.Instance.GetCarNums() - 1;
 
         carTransform.position = startTrans[idx].position +
             new Vector3(0f, carSetUp.distOverGround ,0f);
@@ -434,8 +434,8 @@ public class CarsManager : MonoBehaviour {
 
     public void LoadAICar()
     {
-        int[] aiCars = Singleton<GameData>.Instance.GetCurrentAICars();
-        int[] aiCharacter = Singleton<GameData>.Instance.GetCurrentCharacters();
+        int[] aiCars = GameData.Instance.GetCurrentAICars();
+        int[] aiCharacter = GameData.Instance.GetCurrentCharacters();
 
         numOfAI = aiCars.Length;
         carsNumber = numOfAI + 1;
@@ -459,7 +459,7 @@ public class CarsManager : MonoBehaviour {
             carSetUp.AddDriver(character);
             carSetUp.AddRogdoll(rogdoll);
             // AI levels come from the selected level's data, indexed by AI slot.
-            int lv = Singleton<GameData>.Instance.levelDatas[GlobalData.SelectedLevel].carsLevel[i];
+            int lv = GameData.Instance.levelDatas[GlobalData.SelectedLevel].carsLevel[i];
             carSetUp.InitCar(lv, false);
 
             tools[i].characterName = (CharacterName)aiCharacter[i];

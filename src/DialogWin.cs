@@ -94,7 +94,7 @@ public class DialogWin : WindowBase
 			case TutorialShowType.JumpLv2:
 				Close();
 				GlobalData.SelectedLevel = 2;
-				SceneManager.MoveToGameScene(Singleton<GameData>.Instance.GetLevelScene(GlobalData.SelectedLevel));
+				SceneManager.MoveToGameScene(GameData.Instance.GetLevelScene(GlobalData.SelectedLevel));
 				break;
 			case TutorialShowType.GameStart:
 				Close();

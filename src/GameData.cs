@@ -319,7 +319,7 @@ public class GameData : Singleton<GameData>
 
 	public PropType GetCharacterProp(CharacterName cn)
 	{
-		int prop = Singleton<GameData>.Instance.characterData[(int)cn].item;
+		int prop = Instance.characterData[(int)cn].item;
 		return (PropType)prop;
 	}
 
@@ -394,23 +394,23 @@ public class GameData : Singleton<GameData>
 	{
 		if(type == CarUpadeteType.Acceleration)
 		{
-			return Singleton<GameData>.Instance.carLevelupData[(int)cn].aPrice[lv];
+			return Instance.carLevelupData[(int)cn].aPrice[lv];
 		}
 		else if(type == CarUpadeteType.MaxSpeed)
 		{
-			return Singleton<GameData>.Instance.carLevelupData[(int)cn].sPrice[lv];
+			return Instance.carLevelupData[(int)cn].sPrice[lv];
 		}
 		else if(type == CarUpadeteType.Handling)
 		{
-			return Singleton<GameData>.Instance.carLevelupData[(int)cn].cPrice[lv];
+			return Instance.carLevelupData[(int)cn].cPrice[lv];
 		}
 		else if(type == CarUpadeteType.N2o)
 		{
-			return Singleton<GameData>.Instance.carLevelupData[(int)cn].nPrice[lv];
+			return Instance.carLevelupData[(int)cn].nPrice[lv];
 		}
 		else if(type == CarUpadeteType.Weight)
 		{
-			return Singleton<GameData>.Instance.carLevelupData[(int)cn].wPrice[lv];
+			return Instance.carLevelupData[(int)cn].wPrice[lv];
 		}
 		else{
 			Debug.LogError("GetCarItemGold Error!!!");
@@ -421,12 +421,12 @@ public class GameData : Singleton<GameData>
 
 	public int GetCarProp(CarName cn, int lv)
 	{
-		return Singleton<GameData>.Instance.carLevelupData[(int)cn].specItemNum[lv];
+		return Instance.carLevelupData[(int)cn].specItemNum[lv];
 	}
 	
 	public int GetCarCommonProp(CarName cn, int lv)
 	{
-		return Singleton<GameData>.Instance.carLevelupData[(int)cn].comItemNum[lv];
+		return Instance.carLevelupData[(int)cn].comItemNum[lv];
 	}
 	
 	/// <summary>
@@ -440,11 +440,11 @@ public class GameData : Singleton<GameData>
 		{
 			// Acceleration is the base minus the upgrade entry, so base 5 and entry 1.2 give 3.8.
 			// The other stats replace the base outright.
-			float getNum = Singleton<GameData>.Instance.carInitData[(int)cn].acceleration;
+			float getNum = Instance.carInitData[(int)cn].acceleration;
 			float addNum = 0;
 			if (lv > 0)
 			{
-				addNum = Singleton<GameData>.Instance.carLevelupData[(int)cn].acceleration[lv -1];
+				addNum = Instance.carLevelupData[(int)cn].acceleration[lv -1];
 			}
 			return getNum - addNum;
 		}
@@ -452,21 +452,21 @@ public class GameData : Singleton<GameData>
 		{
 			if (lv > 0)
 			{
-				return Singleton<GameData>.Instance.carLevelupData[(int)cn].controllability[lv -1];
+				return Instance.carLevelupData[(int)cn].controllability[lv -1];
 			}
 			else
 			{
-				return Singleton<GameData>.Instance.carInitData[(int)cn].controllability;
+				return Instance.carInitData[(int)cn].controllability;
 			}
 		}
 		case CarUpadeteType.MaxSpeed:
 		{
 			if(lv == 0){
-				return Singleton<GameData>.Instance.carInitData[(int)cn].minSpeed;
+				return Instance.carInitData[(int)cn].minSpeed;
 			}
-			float add = Singleton<GameData>.Instance.carLevelupData[(int)cn].speed[lv -1];
-			float maxs = Singleton<GameData>.Instance.carInitData[(int)cn].maxSpeed;
-			float mins = Singleton<GameData>.Instance.carInitData[(int)cn].minSpeed;
+			float add = Instance.carLevelupData[(int)cn].speed[lv -1];
+			float maxs = Instance.carInitData[(int)cn].maxSpeed;
+			float mins = Instance.carInitData[(int)cn].minSpeed;
 			// Speed entries are percentages between minSpeed and maxSpeed. With min 100, max 150
 			// and entry 40 the result is 120, and level 0 sits at minSpeed.
 			return Mathf.Lerp(mins, maxs, add * 0.01f);
@@ -474,19 +474,19 @@ public class GameData : Singleton<GameData>
 		case CarUpadeteType.N2o:
 		{
 			if(lv == 0){
-				return Singleton<GameData>.Instance.carInitData[(int)cn].N2oSpeed;
+				return Instance.carInitData[(int)cn].N2oSpeed;
 			}
 			
-			float add = Singleton<GameData>.Instance.carLevelupData[(int)cn].n2oSpeed[lv -1];
+			float add = Instance.carLevelupData[(int)cn].n2oSpeed[lv -1];
 			return add;
 		}
 		case CarUpadeteType.Weight:
 		{
 			if(lv == 0){
-				return Singleton<GameData>.Instance.carInitData[(int)cn].weight;
+				return Instance.carInitData[(int)cn].weight;
 			}
 			
-			float add = Singleton<GameData>.Instance.carLevelupData[(int)cn].weight[lv -1];
+			float add = Instance.carLevelupData[(int)cn].weight[lv -1];
 			return add;
 		}
 		default:

@@ -125,8 +125,8 @@ public class GameManager : MonoBehaviour {
 
 	public void InitData()
 	{
-		TotalLaps = Singleton<GameData>.Instance.GetLaps();
-		gameType = Singleton<GameData>.Instance.GetGameType();
+		TotalLaps = GameData.Instance.GetLaps();
+		gameType = GameData.Instance.GetGameType();
 		GlobalData.gameType = gameType;
 	}
 	
@@ -289,7 +289,7 @@ public class GameManager : MonoBehaviour {
 
 	public bool CheckCoinLevel()
 	{
-		if(Singleton<GameData>.Instance.GetGameType() == GameType.Coin && !PlayerData.HasShowCoinTut())
+		if(GameData.Instance.GetGameType() == GameType.Coin && !PlayerData.HasShowCoinTut())
 			return true;
 		else
 			return false;
@@ -297,7 +297,7 @@ public class GameManager : MonoBehaviour {
 	
 	public bool CheckKnockoutLevel()
 	{
-		if(Singleton<GameData>.Instance.GetGameType() == GameType.Knockout && !PlayerData.HasShowKnockoutTut())
+		if(GameData.Instance.GetGameType() == GameType.Knockout && !PlayerData.HasShowKnockoutTut())
 			return true;
 		else
 			return false;

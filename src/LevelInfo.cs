@@ -29,7 +29,7 @@ public class LevelInfo : MonoBehaviour
 
     public void Init( int lv ) {
         this.lv = lv;
-        levelData = Singleton<GameData>.Instance.GetLevelData(lv);
+        levelData = GameData.Instance.GetLevelData(lv);
         SetLevelInfo();
     }
 
@@ -41,7 +41,7 @@ public class LevelInfo : MonoBehaviour
         {
             // Locked levels hide every star and show the stars needed to unlock.
             ShowStar(-1);
-            LevelStarNeed.text = Singleton<GameData>.Instance.GetLevelNeedStars(lv).ToString();
+            LevelStarNeed.text = GameData.Instance.GetLevelNeedStars(lv).ToString();
             GetComponent<UIButton>().enabled = false;
         }
         else

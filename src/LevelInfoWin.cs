@@ -43,9 +43,9 @@ public class LevelInfoWin : WindowBase {
 
 	public void ShowReward(){
         // The coin reward shown is always the three-star amount.
-        int coin = Singleton<GameData>.Instance.GetLevelReward(3);
+        int coin = GameData.Instance.GetLevelReward(3);
         reward1Num.text = "X" + coin;
-        int[] drops = Singleton<GameData>.Instance.levelDatas[GlobalData.SelectedLevel].drops;
+        int[] drops = GameData.Instance.levelDatas[GlobalData.SelectedLevel].drops;
         // Up to three drops fill slots 2 to 4 and unused slots are hidden; more than three drops
         // leave the slots as they were.
         switch (drops.Length)
@@ -82,11 +82,11 @@ public class LevelInfoWin : WindowBase {
         int stageIdx = index / 6 + 1;
         int levelIdx = index % 6 + 1;
         titleLable.text = (stageIdx) + "-" + (levelIdx); 
-        miniScene.mainTexture = Singleton<GameData>.Instance.GetSceneTexture(index);
+        miniScene.mainTexture = GameData.Instance.GetSceneTexture(index);
 
         // The mode comes from GameData's current type, not from the levelDatas entry indexed by
         // SelectedLevel.
-        GameType gameType = Singleton<GameData>.Instance.GetGameType();
+        GameType gameType = GameData.Instance.GetGameType();
         switch (gameType)
         {
             case GameType.Racing:
@@ -123,7 +123,7 @@ public class LevelInfoWin : WindowBase {
 
     private void CheckStar()
     {
-        if (Singleton<GameData>.Instance.GetGameType() == GameType.Coin)
+        if (GameData.Instance.GetGameType() == GameType.Coin)
         {
             // Coin mode has no stars, so both rows are hidden.
             ShowStar(-1);
@@ -193,11 +193,11 @@ public class LevelInfoWin : WindowBase {
             MyDebug.Log("Game Start!");
             // The scene load starts first; energy, the coin cooldown and progress are all recorded
             // after it in the same call.
-            SceneManager.MoveToGameScene(Singleton<GameData>.Instance.GetLevelScene(GlobalData.SelectedLevel));
+            SceneManager.MoveToGameScene(GameData.Instance.GetLevelScene(GlobalData.SelectedLevel));
 
             EnergyManager.CostOneEnergy();
             Hide();
-            if (Singleton<GameData>.Instance.GetGameType() == GameType.Coin)
+            if (GameData.Instance.GetGameType() == GameType.Coin)
             {
                 PlayerData.SetCoinLvCanPlayTime (GlobalData.SelectedLevel);
             }
@@ -223,7 +223,7 @@ public class LevelInfoWin : WindowBase {
 
     void SetBestTime()
     {
-        var gameType = Singleton<GameData>.Instance.GetGameType();
+        var gameType = GameData.Instance.GetGameType();
         // Disabling here is overridden below whenever a best time is stored.
         if (gameType == GameType.Coin || gameType == GameType.Knockout)
         {

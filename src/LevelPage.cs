@@ -27,7 +27,7 @@ public class LevelPage : MonoBehaviour
         for (int i = 0; i < 6; i++)
         {
             // Stops at GetLevelNum, the first index past the last level.
-            if (lv + i >= Singleton<GameData>.Instance.GetLevelNum())
+            if (lv + i >= GameData.Instance.GetLevelNum())
             {
                 break;
             }

@@ -48,7 +48,7 @@ public class MapShow : MonoBehaviour
         // Map data and map names are indexed by scene build index minus one and path minus one,
         // both from 0.
         int sceneID = Application.loadedLevel - 1;
-        int pathID = Singleton<GameData>.Instance.GetCurrentPath() - 1;
+        int pathID = GameData.Instance.GetCurrentPath() - 1;
 
         pointA3 = mapData[sceneID].pointAInWorld;
         pointA2 = mapData[sceneID].pointAInUI;

@@ -27,9 +27,9 @@ public class ObstacleManager : MonoBehaviour
 	{
 		if(!MyDebug.UseEditorPathSetting)
 		{
-			if(Singleton<GameData>.Instance)
+			if(GameData.Instance)
 			{
-				path = Singleton<GameData>.Instance.GetCurrentPath();
+				path = GameData.Instance.GetCurrentPath();
 			}
 			else
 				Debug.LogError("class GameData is null!");

@@ -129,7 +129,7 @@ public class PlayerData
 		// A level stays locked while the total star count is below its requirement; the debug flag
 		// opens every level.
 		if(!MyDebug.AllLevelOpen){
-			int lockStar = Singleton<GameData>.Instance.GetLevelNeedStars(lv);
+			int lockStar = GameData.Instance.GetLevelNeedStars(lv);
 			int starCount = Stars;
 			return starCount < lockStar;
 		}else{

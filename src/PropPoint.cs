@@ -24,7 +24,7 @@ public class PropPoint : MonoBehaviour
 		{
 			return;
 		}
-		props.GetProp(Singleton<GameData>.Instance.GetProp());
+		props.GetProp(GameData.Instance.GetProp());
 		star.SetActive(false);
 		Invoke("Respawn", respawnTime);
 	}

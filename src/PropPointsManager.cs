@@ -23,7 +23,7 @@ public class PropPointsManager : MonoBehaviour
 			Debug.LogError("Too many PropPointsManager!");
 		// The whole hierarchy starts off, so coin races, which return early, show no prop points.
 		gameObject.SetActiveRecursively(false);
-		if(Singleton<GameData>.Instance.GetGameType() == GameType.Coin)
+		if(GameData.Instance.GetGameType() == GameType.Coin)
 			return;
 		Init();
 		SetPath();
@@ -37,9 +37,9 @@ public class PropPointsManager : MonoBehaviour
 	{
 		if(MyDebug.UseEditorPathSetting) 
 			return;
-		if(Singleton<GameData>.Instance)
+		if(GameData.Instance)
 		{
-			path = Singleton<GameData>.Instance.GetCurrentPath();
+			path = GameData.Instance.GetCurrentPath();
 		}
 		else
 			Debug.LogError("class GameData is null!");

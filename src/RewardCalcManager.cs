@@ -21,7 +21,7 @@ public class RewardCalcManager {
 	private int GetRewardCoin()
 	{
 		int result = 0;
-		result = Singleton<GameData>.Instance.GetLevelReward(GlobalData.starNum);
+		result = GameData.Instance.GetLevelReward(GlobalData.starNum);
 		if(GlobalData.gameType == GameType.Coin) {
 			RacingResultData[] rrData =  GameManager.Instance.GetRecord();
 			// The coin bonus applies only if the user won. Example: ext 12 adds 60 coins before
@@ -54,7 +54,7 @@ public class RewardCalcManager {
 	private void GetProp2Star()
 	{
 		dropItem2 = -1;
-		int[] drops = Singleton<GameData>.Instance.levelDatas[GlobalData.SelectedLevel].drops;
+		int[] drops = GameData.Instance.levelDatas[GlobalData.SelectedLevel].drops;
 		// The upper bound is exclusive, so drops.Length acts as a "no drop" slot. With 3 drops,
 		// each outcome has a 1/4 chance.
 		int result = Random.Range(0, drops.Length+1);
@@ -70,7 +70,7 @@ public class RewardCalcManager {
 	
 	private void GetProp3Star()
 	{
-		int[] drops = Singleton<GameData>.Instance.levelDatas[GlobalData.SelectedLevel].drops;
+		int[] drops = GameData.Instance.levelDatas[GlobalData.SelectedLevel].drops;
 		// The integer overload gives 1 or 2, never 0, so three stars always drop at least one
 		// item. Empty drops throw on the single-item path.
 		float result = Random.Range(1, 3);

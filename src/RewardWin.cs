@@ -141,7 +141,7 @@ public class RewardWin: WindowBase {
 		int levelId =idx%6+1;
 		
 		titleLable.text =chapterId+"-"+levelId;
-		miniScene.mainTexture=Singleton<GameData>.Instance.GetSceneTexture(GlobalData.SelectedLevel ) ;
+		miniScene.mainTexture=GameData.Instance.GetSceneTexture(GlobalData.SelectedLevel ) ;
 	}
 	
 	/// <summary>
@@ -278,7 +278,7 @@ public class RewardWin: WindowBase {
 		}else{
 			// Until the tutorial is finished, Next always sends the player back to level 1.
 			GlobalData.SelectedLevel = 1;
-			SceneManager.MoveToGameScene(Singleton<GameData>.Instance.GetLevelScene(GlobalData.SelectedLevel));
+			SceneManager.MoveToGameScene(GameData.Instance.GetLevelScene(GlobalData.SelectedLevel));
 			FlurryManager.TutorialPass(1005); //to tutorial 1
 		}
 	}

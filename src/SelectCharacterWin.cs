@@ -48,18 +48,18 @@ public class SelectCharacterWin: WindowBase {
 		}else{
 			selectObj.SetActiveRecursively(false);
 			buyObj.SetActiveRecursively(true);
-			charPriceCoin.text = Singleton<GameData>.Instance.GetCharacterCoin(charName).ToString();
-			charProp.spriteName = Singleton<GameData>.Instance.GetCharacterGiftName(charName);
+			charPriceCoin.text = GameData.Instance.GetCharacterCoin(charName).ToString();
+			charProp.spriteName = GameData.Instance.GetCharacterGiftName(charName);
 			int hasNum = PlayerData.GetCharacterGift(charName);
-			int needNum = Singleton<GameData>.Instance.GetCharacterGiftNum(charName);
+			int needNum = GameData.Instance.GetCharacterGiftNum(charName);
 			charPropNum.text = hasNum+"/"+needNum;
 		}
 		
-		PropType propType=Singleton<GameData>.Instance.GetCharacterProp(charName);
+		PropType propType=GameData.Instance.GetCharacterProp(charName);
 		characterProp.spriteName = propIconName[(int)propType];
 		// propData is zero-based while PropType starts at 1, hence the minus one.
-		propName.text = (Singleton<GameData>.Instance.propData[(int)propType-1]).name.ToLower();
-		propDescription.text = (Singleton<GameData>.Instance.propData[(int)propType-1]).introduce.ToLower();
+		propName.text = (GameData.Instance.propData[(int)propType-1]).name.ToLower();
+		propDescription.text = (GameData.Instance.propData[(int)propType-1]).introduce.ToLower();
 	}
 	
 	public override void OnEscape ()
@@ -83,7 +83,7 @@ public class SelectCharacterWin: WindowBase {
 	}
 	
 	public void  BuyUseCoin (){
-		int needCoin = Singleton<GameData>.Instance.GetCharacterCoin(charName);
+		int needCoin = GameData.Instance.GetCharacterCoin(charName);
 		if(PlayerData.  Coin>=needCoin){
 			// UseCoin may still refuse; the analytics event is sent either way.
 			if(PlayerData.UseCoin(needCoin)){
@@ -97,7 +97,7 @@ public class SelectCharacterWin: WindowBase {
 	}
 	
 	public void  BuyUseProp (){
-		int needPropNum = Singleton<GameData>.Instance.GetCharacterGiftNum(charName);
+		int needPropNum = GameData.Instance.GetCharacterGiftNum(charName);
 		int hasPropNum = PlayerData.GetCharacterGift(charName);
 		if(needPropNum > hasPropNum){
 			PopupWin.contentType = PopWinContent.LackGift;

@@ -57,7 +57,7 @@ public class SelectLevelWin: WindowBase {
 	
 	private void GetLevelData(){
 		// Rounds up: 13 levels give 3 pages.
-		pagesNumber=(Singleton<GameData>.Instance.GetLevelNum() +5)/6;
+		pagesNumber=(GameData.Instance.GetLevelNum() +5)/6;
 		currentPageIdx=0;
 	}
 

@@ -25,12 +25,12 @@ public class ShowPropAttack : MonoBehaviour
 
 	string DriverName(CharacterName driver)
 	{
-		return Singleton<GameData>.Instance.characterData[(int)driver].name;
+		return GameData.Instance.characterData[(int)driver].name;
 	}
 
 	string PropName(PropType prop)
 	{
-		return Singleton<GameData>.Instance.propData[(int)prop - 1].name;
+		return GameData.Instance.propData[(int)prop - 1].name;
 	}
 
 	void Show(string text)

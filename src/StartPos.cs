@@ -18,7 +18,7 @@ public class StartPos : MonoBehaviour
 
 	public Transform[] GetCurrentPath()
 	{
-		switch (Singleton<GameData>.Instance.GetCurrentPath())
+		switch (GameData.Instance.GetCurrentPath())
 		{
 			case 2:
 				return path2;

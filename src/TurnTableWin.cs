@@ -48,7 +48,7 @@ public class TurnTableWin : WindowBase
 	/// </summary>
 	int PickDrop()
 	{
-		DropData[] drops = Singleton<GameData>.Instance.dropData;
+		DropData[] drops = GameData.Instance.dropData;
 		int sum = 0;
 		foreach (DropData d in drops)
 		{
