@@ -79,7 +79,7 @@ public class AudioManager : MonoBehaviour
         PlaySfx(buttonClick);
     }
 
-    public void GetCoin()
+    public void PlayGetCoin()
     {
         if (getCoin == null)
         {
@@ -88,7 +88,7 @@ public class AudioManager : MonoBehaviour
         PlaySfx(getCoin);
     }
 
-	public void GetDrop(){
+	public void PlayGetDrop(){
 		AudioClip audioClip = LoadSfx("UI/GetDrop");
 		PlaySfx(audioClip);
 	}

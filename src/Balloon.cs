@@ -54,12 +54,12 @@ public class Balloon : MonoBehaviour
 	/// <returns>The inertial force</returns>
 	float CalcInertialForce()
 	{
-		float sny=carRigidbody.angularVelocity.y;
+		float yawRate=carRigidbody.angularVelocity.y;
 		// The acceleration is overwritten on the next line, so the force uses the current yaw rate
 		// itself.
-		float lastAngleAcceleration=(sny-lastCarAngleSpeed)/Time.deltaTime;
-		lastAngleAcceleration=sny;
-		lastCarAngleSpeed=sny;
+		float lastAngleAcceleration=(yawRate-lastCarAngleSpeed)/Time.deltaTime;
+		lastAngleAcceleration=yawRate;
+		lastCarAngleSpeed=yawRate;
 		return -lastAngleAcceleration*inertiaFactor;
 	}
 

@@ -11,7 +11,7 @@ public class Banana : MonoBehaviour {
 		startTime = Time.time;
 	}
 
-	GameObject GetObj(Transform t)
+	GameObject GetCarObject(Transform t)
 	{
 		// Climbs the parents to the object with the Rigidbody; if none exists it returns the
 		// topmost object.
@@ -33,17 +33,17 @@ public class Banana : MonoBehaviour {
 
 	void OnTriggerEnter(Collider c)
 	{
-		GameObject go = GetObj(c.transform);
+		GameObject go = GetCarObject(c.transform);
 		// The owner passes through freely for 3 seconds after the banana is enabled; any other
 		// hit, even without a PropsController, destroys it.
 		if (go == owner && Time.time < startTime + 3.0f) return; // 碰到自己3秒不会爆炸
 
 		if (go)
 		{
-			var mgr = go.GetComponent<PropsController>();
-			if (mgr)
+			var props = go.GetComponent<PropsController>();
+			if (props)
 			{
-				mgr.OnPropAttack(PropType.banana, owner);
+				props.OnPropAttack(PropType.banana, owner);
 			}
 		}
 		LifeEnd();

@@ -14,7 +14,7 @@ public class BrokenManager : MonoBehaviour {
 
     GameObject[] cocoBrokens;
     GameObject[] boxBrokens;
-    GameObject[] gitBrokens;
+    GameObject[] giftBrokens;
     int cocoIdx = 0;
     int boxIdx = 0;
     int giftIdx = 0;
@@ -45,11 +45,11 @@ public class BrokenManager : MonoBehaviour {
             boxBrokens[i] = Instantiate(boxBrokenPrefab) as GameObject;
             boxBrokens[i].SetActiveRecursively(false);
         }
-        gitBrokens = new GameObject[1];
-        for (int i = 0; i < gitBrokens.Length; i++)
+        giftBrokens = new GameObject[1];
+        for (int i = 0; i < giftBrokens.Length; i++)
         {
-            gitBrokens[i] = Instantiate(giftBrokenPrefab) as GameObject;
-            gitBrokens[i].SetActiveRecursively(false);
+            giftBrokens[i] = Instantiate(giftBrokenPrefab) as GameObject;
+            giftBrokens[i].SetActiveRecursively(false);
         }
 
     }
@@ -75,9 +75,9 @@ public class BrokenManager : MonoBehaviour {
 
     public GameObject LoadGiftBroken()
     {
-        GameObject gift = gitBrokens[giftIdx];
+        GameObject gift = giftBrokens[giftIdx];
         giftIdx++;
-        giftIdx %= gitBrokens.Length;
+        giftIdx %= giftBrokens.Length;
         gift.SetActiveRecursively(true);
         return gift;
     }

@@ -71,7 +71,7 @@ public class CarTools : MonoBehaviour
 	public CarName carName { get; set;}
 	public CharacterName characterName { get; set; }
 
-	Dictionary<string,string> needDic = new Dictionary<string, string>(){
+	Dictionary<string,string> displayNames = new Dictionary<string, string>(){
 		{"Lighting","莱特"},
 	    {"Suger","苏格"},
 		{"Lunel","吕内尔"},
@@ -81,12 +81,12 @@ public class CarTools : MonoBehaviour
 		{"Count","康特"}};
 
 
-	string GetAllGameobject(string keyLable) {
-		string ret = string.Empty;
-		if(needDic.ContainsKey(keyLable)){
-			ret = needDic[keyLable];
+	string GetDisplayName(string englishName) {
+		string ret;
+		if(displayNames.ContainsKey(englishName)){
+			ret = displayNames[englishName];
 		}else{
-			ret = keyLable;
+			ret = englishName;
 		}
 		return ret;
 	}
@@ -522,7 +522,7 @@ public class CarTools : MonoBehaviour
 		RacingResultData result = new RacingResultData();
 		
 		result.carName = carName.ToString();
-		result.characterName = GetAllGameobject(characterName.ToString());
+		result.characterName = GetDisplayName(characterName.ToString());
 		// Timing and Coin modes have only one kart ranked, so its rank is fixed at 1.
 		if(GlobalData.gameType == GameType.Timing || GlobalData.gameType == GameType.Coin){
 			result.rank = 1;

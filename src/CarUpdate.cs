@@ -41,8 +41,8 @@ public class CarUpdate : WindowBase
 		}
 		next.text = data.GetCarLvData(car, type, lv + 1).ToString("0.##");
 		gold.text = data.GetCarItemGold(car, type, lv).ToString();
-		parts.text = PlayerData.GetDropNum(OwnPart()) + "/" + data.GetCarProp(car, lv);
-		commonParts.text = PlayerData.GetDropNum(CommonPart) + "/" + data.GetCarCommonProp(car, lv);
+		parts.text = PlayerData.GetDropNum(OwnPart()) + "/" + data.GetCarPartNum(car, lv);
+		commonParts.text = PlayerData.GetDropNum(CommonPart) + "/" + data.GetCommonPartNum(car, lv);
 	}
 
 	public override void Hide()
@@ -70,8 +70,8 @@ public class CarUpdate : WindowBase
 	{
 		GameData data = GameData.Instance;
 		int needGold = data.GetCarItemGold(car, type, lv);
-		int needParts = data.GetCarProp(car, lv);
-		int needCommon = data.GetCarCommonProp(car, lv);
+		int needParts = data.GetCarPartNum(car, lv);
+		int needCommon = data.GetCommonPartNum(car, lv);
 		if (PlayerData.Coin < needGold)
 		{
 			Lack(PopWinContent.LackCoin);
@@ -100,8 +100,8 @@ public class CarUpdate : WindowBase
 	public void SetFull()
 	{
 		GameData data = GameData.Instance;
-		PlayerData.SetDropNum(OwnPart(), Mathf.Max(PlayerData.GetDropNum(OwnPart()), data.GetCarProp(car, lv)));
-		PlayerData.SetDropNum(CommonPart, Mathf.Max(PlayerData.GetDropNum(CommonPart), data.GetCarCommonProp(car, lv)));
+		PlayerData.SetDropNum(OwnPart(), Mathf.Max(PlayerData.GetDropNum(OwnPart()), data.GetCarPartNum(car, lv)));
+		PlayerData.SetDropNum(CommonPart, Mathf.Max(PlayerData.GetDropNum(CommonPart), data.GetCommonPartNum(car, lv)));
 		Show();
 	}
 

@@ -26,7 +26,7 @@ public class CharacterAnimation : MonoBehaviour {
 
     }
 	
-	float sp = 0;
+	float angleVelocity = 0;
 	
 	public void SetAngle(Transform t, float init)
 	{
@@ -37,9 +37,9 @@ public class CharacterAnimation : MonoBehaviour {
 		{
 		    angle.y -= 360f;
 		}
-		// The target turns against steering at 8 degrees per unit; sp carries the damping velocity
-		// between calls.
-		angle.y = Mathf.SmoothDamp(angle.y, init - 8 * carController.steering, ref sp, 0.1f);
+		// The target turns against steering at 8 degrees per unit; angleVelocity carries the
+		// damping velocity between calls.
+		angle.y = Mathf.SmoothDamp(angle.y, init - 8 * carController.steering, ref angleVelocity, 0.1f);
 		t.localEulerAngles = angle;
 	}
 	

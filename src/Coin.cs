@@ -12,7 +12,7 @@ public class Coin : MonoBehaviour
 		if (controller && controller.isUserControl)
 		{
 			body.GetComponent<CarTools>().OnGetCoin();
-			AudioManager.Instance.GetCoin();
+			AudioManager.Instance.PlayGetCoin();
 			gameObject.SetActiveRecursively(false);
 		}
 	}

@@ -74,22 +74,22 @@ public class EnergyManager : MonoBehaviour
         return DateTime.Parse(EncryptedPlayerPrefs.GetString("EnergyFullTime", String.Empty));
     }
 
-    public static void ChangeFullTime(float d)
+    public static void ChangeFullTime(float minutes)
     {
-        DateTime now = new DateTime();
+        DateTime start;
         // When not full, the existing full time is pushed later; when full, it counts from now and
         // energy drops to max minus one.
         if (EncryptedPlayerPrefs.GetInt(ENERGY, maxEnergy) != maxEnergy)
         {
-            now = GetFullTime();
+            start = GetFullTime();
         }
         else
         {
-            now = DateTime.Now;
+            start = DateTime.Now;
             SetEnergy(maxEnergy - 1);
         }
 
-        EncryptedPlayerPrefs.SetString("EnergyFullTime", now.AddMinutes(d).ToString("yyyy-MM-dd HH:mm:ss"));
+        EncryptedPlayerPrefs.SetString("EnergyFullTime", start.AddMinutes(minutes).ToString("yyyy-MM-dd HH:mm:ss"));
     }
 
     public static void CostOneEnergy()

@@ -419,12 +419,12 @@ public class GameData : Singleton<GameData>
 	}
 
 
-	public int GetCarProp(CarName cn, int lv)
+	public int GetCarPartNum(CarName cn, int lv)
 	{
 		return Instance.carLevelupData[(int)cn].specItemNum[lv];
 	}
 	
-	public int GetCarCommonProp(CarName cn, int lv)
+	public int GetCommonPartNum(CarName cn, int lv)
 	{
 		return Instance.carLevelupData[(int)cn].comItemNum[lv];
 	}
@@ -440,13 +440,13 @@ public class GameData : Singleton<GameData>
 		{
 			// Acceleration is the base minus the upgrade entry, so base 5 and entry 1.2 give 3.8.
 			// The other stats replace the base outright.
-			float getNum = Instance.carInitData[(int)cn].acceleration;
-			float addNum = 0;
+			float baseAcceleration = Instance.carInitData[(int)cn].acceleration;
+			float reduction = 0;
 			if (lv > 0)
 			{
-				addNum = Instance.carLevelupData[(int)cn].acceleration[lv -1];
+				reduction = Instance.carLevelupData[(int)cn].acceleration[lv -1];
 			}
-			return getNum - addNum;
+			return baseAcceleration - reduction;
 		}
 		case CarUpadeteType.Handling:
 		{
@@ -464,12 +464,12 @@ public class GameData : Singleton<GameData>
 			if(lv == 0){
 				return Instance.carInitData[(int)cn].minSpeed;
 			}
-			float add = Instance.carLevelupData[(int)cn].speed[lv -1];
+			float percent = Instance.carLevelupData[(int)cn].speed[lv -1];
 			float maxs = Instance.carInitData[(int)cn].maxSpeed;
 			float mins = Instance.carInitData[(int)cn].minSpeed;
 			// Speed entries are percentages between minSpeed and maxSpeed. With min 100, max 150
 			// and entry 40 the result is 120, and level 0 sits at minSpeed.
-			return Mathf.Lerp(mins, maxs, add * 0.01f);
+			return Mathf.Lerp(mins, maxs, percent * 0.01f);
 		}
 		case CarUpadeteType.N2o:
 		{
@@ -477,8 +477,7 @@ public class GameData : Singleton<GameData>
 				return Instance.carInitData[(int)cn].N2oSpeed;
 			}
 			
-			float add = Instance.carLevelupData[(int)cn].n2oSpeed[lv -1];
-			return add;
+			return Instance.carLevelupData[(int)cn].n2oSpeed[lv -1];
 		}
 		case CarUpadeteType.Weight:
 		{
@@ -486,8 +485,7 @@ public class GameData : Singleton<GameData>
 				return Instance.carInitData[(int)cn].weight;
 			}
 			
-			float add = Instance.carLevelupData[(int)cn].weight[lv -1];
-			return add;
+			return Instance.carLevelupData[(int)cn].weight[lv -1];
 		}
 		default:
 			return 0;

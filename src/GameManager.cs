@@ -362,9 +362,9 @@ public class GameManager : MonoBehaviour {
 					else
 					{
 						CharacterName name = lastCar.GetComponent<CarTools>().characterName;
-						// Display names come from needDic; unknown characters fall back to the
+						// Display names come from displayNames; unknown characters fall back to the
 						// enum name.
-						msg = GetAllGameobject(name.ToString()) + " 已被淘汰!";
+						msg = GetDisplayName(name.ToString()) + " 已被淘汰!";
 					}
 					ShowMessage(msg, 3f);
 				}
@@ -377,34 +377,34 @@ public class GameManager : MonoBehaviour {
 		}
 	}
 
-	private Dictionary<string, string> needDic;
+	private Dictionary<string, string> displayNames;
 	/// <summary>
 	/// The constructor runs before Awake and may run more than once, so it only allocates plain
 	/// data.
 	/// </summary>
 	public GameManager()
 	{
-		needDic = new Dictionary<string, string>();
-		needDic.Add("Lighting", "莱特");
-		needDic.Add("Suger", "苏格");
-		needDic.Add("Lunel", "吕内尔");
-		needDic.Add("Stark", "施塔克");
-		needDic.Add("Calhoun", "卡尔霍恩");
-		needDic.Add("Shylock", "夏洛克");
-		needDic.Add("Count", "康特");
+		displayNames = new Dictionary<string, string>();
+		displayNames.Add("Lighting", "莱特");
+		displayNames.Add("Suger", "苏格");
+		displayNames.Add("Lunel", "吕内尔");
+		displayNames.Add("Stark", "施塔克");
+		displayNames.Add("Calhoun", "卡尔霍恩");
+		displayNames.Add("Shylock", "夏洛克");
+		displayNames.Add("Count", "康特");
 		playerRankID = new int[6];
 		playerFinishTime = new float[6];
 		result = new RacingResultData[6];
 	}
-	private string GetAllGameobject(string keyLable)
+	private string GetDisplayName(string englishName)
 	{
-		string resultString = string.Empty; 
-		if(needDic.ContainsKey(keyLable))
+		string resultString;
+		if(displayNames.ContainsKey(englishName))
 		{
-			resultString = needDic[keyLable];
+			resultString = displayNames[englishName];
 		}else
 		{
-			resultString = keyLable;
+			resultString = englishName;
 		}
 		return resultString;
 	}

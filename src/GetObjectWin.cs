@@ -62,7 +62,7 @@ public class GetObjectWin : WindowBase
 
  private void PlaySFX()
  {
-  AudioManager.Instance.GetDrop();
+  AudioManager.Instance.PlayGetDrop();
  }
 
  public override void OnEscape()

@@ -26,7 +26,7 @@ public class GetSaleObj : WindowBase {
 
     private void PlaySFX()
     {
-        AudioManager.Instance.GetDrop();
+        AudioManager.Instance.PlayGetDrop();
     }
 
     public override void OnEscape()

@@ -97,9 +97,9 @@ public class LevelInfo : MonoBehaviour
         else
         {
             // Six levels per stage, both parts 1-based: level 7 reads "2-2".
-            int levelIdx = lv / 6 + 1;
-            int diffculity = lv % 6 + 1;
-            label.text = levelIdx + "-" + diffculity;
+            int stageIdx = lv / 6 + 1;
+            int levelIdx = lv % 6 + 1;
+            label.text = stageIdx + "-" + levelIdx;
         }
     }
 

@@ -13,7 +13,7 @@ public class Mine : MonoBehaviour {
 		startTime = Time.time;
 	}
 	
-	GameObject GetObj(Transform t)
+	GameObject GetCarObject(Transform t)
 	{
 		while (t.GetComponent<Rigidbody>() == null)
 		{
@@ -33,17 +33,17 @@ public class Mine : MonoBehaviour {
 	
 	void OnTriggerEnter(Collider c)
 	{
-		GameObject go = GetObj(c.transform);
+		GameObject go = GetCarObject(c.transform);
 		// The owner is ignored for 3 seconds after the mine is enabled; any other contact explodes
 		// it.
 		if (go == owner && Time.time < startTime + 3.0f) return; // 碰到自己3秒不会爆炸
 		
 		if (go)
 		{
-			var mgr = go.GetComponent<PropsController>();
-			if (mgr)
+			var props = go.GetComponent<PropsController>();
+			if (props)
 			{
-				mgr.OnPropAttack(PropType.Mine, owner);
+				props.OnPropAttack(PropType.Mine, owner);
 			}
 		}
 		LifeEnd();

@@ -123,7 +123,7 @@ public class PageView : MonoBehaviour {
 		// A positive speed means the finger moved right, so the view moves to the page on the left
 		// (lower index).
 		if(Mathf.Abs(sp) > speedThreold) {
-			MoveToNextPage(Mathf.Sign(sp) > 0);
+			MoveToAdjacentPage(Mathf.Sign(sp) > 0);
 		} else {
 			MoveToNearestPage();
 		}
@@ -170,11 +170,11 @@ public class PageView : MonoBehaviour {
 	}
 
 	public void MoveToLeftPage() {
-		MoveToNextPage(true);
+		MoveToAdjacentPage(true);
 	}
 
 	public void MoveToRightPage() {
-		MoveToNextPage(false);
+		MoveToAdjacentPage(false);
 	}
 
 	/// <summary>
@@ -204,8 +204,8 @@ public class PageView : MonoBehaviour {
 		}
 	}
 
-	private void MoveToNextPage(bool right) {
-		int nextIdx = currentPageIdx + (right ? -1 : 1);
+	private void MoveToAdjacentPage(bool toLeft) {
+		int nextIdx = currentPageIdx + (toLeft ? -1 : 1);
 		// At the first or last page the request is ignored and the target stays unchanged.
 		if(nextIdx >= pages || nextIdx < 0)
 			return;

@@ -31,13 +31,12 @@ public class PlayWin : WindowBase
     {
         gameObject.SetActiveRecursively(true);
         Debug.LogError("PlayWin脚本刚进来时调用");
-        Font[] BundleFont;
         // Takes the first loaded Font object as the platform font. The result depends on which
         // fonts happen to be in memory.
-        BundleFont = Resources.FindObjectsOfTypeAll(typeof(Font)) as Font[];
-        if (BundleFont.Length > 0)
+        Font[] fonts = Resources.FindObjectsOfTypeAll(typeof(Font)) as Font[];
+        if (fonts.Length > 0)
         {
-            AndroidController.uIFont = BundleFont[0];
+            AndroidController.uIFont = fonts[0];
         }
         // The object is found by name at runtime. If no object with that name is active, nothing
         // is hidden.
@@ -48,7 +47,7 @@ public class PlayWin : WindowBase
         }
     }
 
-    private void ShowMoreGameDot()
+    private void HideMoreGameDot()
     {
         redDot.enabled = false;
     }

@@ -86,7 +86,7 @@ public class QualityManager  {
 	/// Overrides quality by screen width: under 800 Low, under 1000 Medium, otherwise High. It does
 	/// not set hasInit.
 	/// </summary>
-	static public void P () 
+	static public void SetQualityByScreenWidth () 
 	{
 		if (Screen.width < 800) 
 			currentQuality = Quality.Low;

@@ -244,22 +244,22 @@ public class RecordWin : WindowBase
     {
         // Normal races give 3, 2 and 1 stars for places 1 to 3. Boss races give 3 only for first
         // place. For example, rank 2 gives 2 stars.
-        int newNum = GlobalData.gameType != GameType.Boss ? (result.rank < 4 ? 4 - result.rank : 0) : (result.rank == 1 ? 3 : 0);
-        GlobalData.starNum = newNum;
+        int newStars = GlobalData.gameType != GameType.Boss ? (result.rank < 4 ? 4 - result.rank : 0) : (result.rank == 1 ? 3 : 0);
+        GlobalData.starNum = newStars;
 
-        FlurryManager.GameResult(GlobalData.SelectedLevel, newNum);
+        FlurryManager.GameResult(GlobalData.SelectedLevel, newStars);
 
         // Coin levels report stars to analytics but never save them.
         if (GlobalData.gameType == GameType.Coin)
         { return; }
 
-        int staredNum = PlayerData.GetLevelStar(GlobalData.SelectedLevel);
-        if (newNum > staredNum)
+        int savedStars = PlayerData.GetLevelStar(GlobalData.SelectedLevel);
+        if (newStars > savedStars)
         {
-            PlayerData.SetLevelStar(GlobalData.SelectedLevel, newNum);
+            PlayerData.SetLevelStar(GlobalData.SelectedLevel, newStars);
             // Only the increase is added to the total. For example, improving from 1 to 3 stars
             // adds 2.
-            PlayerData.Stars = PlayerData.Stars + newNum - staredNum;
+            PlayerData.Stars = PlayerData.Stars + newStars - savedStars;
 
         }
 

@@ -20,8 +20,7 @@ public class RewardCalcManager {
 	
 	private int GetRewardCoin()
 	{
-		int result = 0;
-		result = GameData.Instance.GetLevelReward(GlobalData.starNum);
+		int result = GameData.Instance.GetLevelReward(GlobalData.starNum);
 		if(GlobalData.gameType == GameType.Coin) {
 			RacingResultData[] rrData =  GameManager.Instance.GetRecord();
 			// The coin bonus applies only if the user won. Example: ext 12 adds 60 coins before
@@ -43,15 +42,15 @@ public class RewardCalcManager {
 		}
 		else if(GlobalData.starNum == 2)
 		{
-			GetProp2Star();
+			GetDrop2Star();
 		}
 		else
 		{
-			GetProp3Star();
+			GetDrop3Star();
 		}
 	}
 
-	private void GetProp2Star()
+	private void GetDrop2Star()
 	{
 		dropItem2 = -1;
 		int[] drops = GameData.Instance.levelDatas[GlobalData.SelectedLevel].drops;
@@ -68,12 +67,12 @@ public class RewardCalcManager {
 		}
 	}
 	
-	private void GetProp3Star()
+	private void GetDrop3Star()
 	{
 		int[] drops = GameData.Instance.levelDatas[GlobalData.SelectedLevel].drops;
 		// The integer overload gives 1 or 2, never 0, so three stars always drop at least one
 		// item. Empty drops throw on the single-item path.
-		float result = Random.Range(1, 3);
+		int result = Random.Range(1, 3);
 		if(result == 0)
 		{
 			dropItem1 = dropItem2 = -1;

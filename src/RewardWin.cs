@@ -29,10 +29,10 @@ public class RewardWin: WindowBase {
 	/// </summary>
 	private bool hasBuyDouble; // mark whether player bought double before game over
 
-	private Vector3[] p = {new Vector3(0, 0.68f, -1),new Vector3(-0.31f, 0.6f, -1),new Vector3(0.31f, 0.6f, -1)};
+	private Vector3[] starBoomPositions = {new Vector3(0, 0.68f, -1),new Vector3(-0.31f, 0.6f, -1),new Vector3(0.31f, 0.6f, -1)};
 	private bool hasStart;
 	private GameObject starBoom;
-	private string[] rkString = new string[]{"第1", "第2", "第3", "第4", "第5", "第6"};
+	private string[] rankTexts = new string[]{"第1", "第2", "第3", "第4", "第5", "第6"};
 	
 	public void Awake() {
 		coinNum = GameManager.Instance.rewardCalc.coinNum;
@@ -91,7 +91,7 @@ public class RewardWin: WindowBase {
 		}
 
 		// GlobalData.rank is 1-based and must be 1..6, or this index is out of range.
-		playerRank.text = rkString[GlobalData.rank-1];
+		playerRank.text = rankTexts[GlobalData.rank-1];
 		SetLevelInfo();
 		ShowStar(GlobalData.starNum);
 
@@ -147,7 +147,7 @@ public class RewardWin: WindowBase {
 	/// <summary>
 	/// Used on repeat shows once Start has run; it only turns stars off, without animation.
 	/// </summary>
-	private void ShowStar2(int starNum){
+	private void ShowStarsAtOnce(int starNum){
 		switch(starNum){
 		     case 0:
 			   for(int i=0;i<yellowStars.Length;i++){
@@ -188,7 +188,7 @@ public class RewardWin: WindowBase {
 		// hasStart is set in Start, so only the first show before Start runs plays the animated
 		// stars.
 		if(hasStart){
-			ShowStar2(starNum);
+			ShowStarsAtOnce(starNum);
 			return;
 		}
 		
@@ -239,8 +239,8 @@ public class RewardWin: WindowBase {
 	private void SetStarBoom (int pos ) {
 		if (starBoom==null) return;
 		
-		// pos indexes p, so it must be 0..2, matching the three star slots.
-		starBoom.transform.position=p[pos];
+		// pos indexes starBoomPositions, so it must be 0..2, matching the three star slots.
+		starBoom.transform.position=starBoomPositions[pos];
 		starBoom.gameObject.active=true;
 		
 		starBoom.GetComponent<ParticleSystem>().Play();

@@ -97,15 +97,15 @@ public class SelectCharacterWin: WindowBase {
 	}
 	
 	public void  BuyUseProp (){
-		int needPropNum = GameData.Instance.GetCharacterGiftNum(charName);
-		int hasPropNum = PlayerData.GetCharacterGift(charName);
-		if(needPropNum > hasPropNum){
+		int needGiftNum = GameData.Instance.GetCharacterGiftNum(charName);
+		int hasGiftNum = PlayerData.GetCharacterGift(charName);
+		if(needGiftNum > hasGiftNum){
 			PopupWin.contentType = PopWinContent.LackGift;
 			UIManager.Instance.ShowPopup1(WindowName.PopupWin);
 		}else{
 			// Gifts are consumed only when there are enough; the character is then unlocked with
 			// no coin cost.
-			PlayerData.UseCharacterGift(charName,needPropNum);
+			PlayerData.UseCharacterGift(charName,needGiftNum);
 			PlayerData.BuyCharacter(charName);
 			ShowCharInfo();
 			FlurryManager.GetCharacter((int)charName+1,"Gift");

@@ -24,7 +24,7 @@ public class SelectLevelWin: WindowBase {
 	public override void Show (){
 		UIManager.Instance.ShowWindow(WindowName.Head);
 		gameObject.SetActiveRecursively(true);
-		GetLevelData ();
+		InitPages ();
 		pageBottom.Show();
 		pageView.pages =pagesNumber;
 		ShowLevel();
@@ -55,7 +55,7 @@ public class SelectLevelWin: WindowBase {
 	   Application.LoadLevel(3);
 	}
 	
-	private void GetLevelData(){
+	private void InitPages(){
 		// Rounds up: 13 levels give 3 pages.
 		pagesNumber=(GameData.Instance.GetLevelNum() +5)/6;
 		currentPageIdx=0;

@@ -47,15 +47,15 @@ public class Shop: WindowBase {
 	}
 	
 	public void ShowCoin(){
-		pageView.SetPage(0);
+		pageView.SetPage(CoinIndex);
 	}
 	
 	public void ShowGem(){
-		pageView.SetPage(1);
+		pageView.SetPage(JewIndex);
 	}
 	
 	public void ShowItem(){
-		pageView.SetPage(2);
+		pageView.SetPage(PropIndex);
 	}
 	
 	public override void OnEscape ()
@@ -65,15 +65,15 @@ public class Shop: WindowBase {
 	
 	private void LoadPages(){
 		pages=new GameObject[3];
-		GameObject aa = Resources.Load("UI/CoinPage") as GameObject;
-		pages[0] =NGUITools.AddChild(pageView.gameObject,aa);
-		GameObject bb = Resources.Load("UI/JewPage") as GameObject;
-		pages[1] =NGUITools.AddChild(pageView.gameObject,bb);
+		GameObject coinPagePrefab = Resources.Load("UI/CoinPage") as GameObject;
+		pages[CoinIndex] =NGUITools.AddChild(pageView.gameObject,coinPagePrefab);
+		GameObject jewPagePrefab = Resources.Load("UI/JewPage") as GameObject;
+		pages[JewIndex] =NGUITools.AddChild(pageView.gameObject,jewPagePrefab);
 		// Page i sits at i times interval; the coin page stays at 0.
-		TransformHelp.SetLocalPositionX(pages[1].transform,pageView.interval);
-		GameObject cc = Resources.Load("UI/PropPage") as GameObject;
-		pages[2] =NGUITools.AddChild(pageView.gameObject,cc);
-		TransformHelp.SetLocalPositionX(pages[2].transform,(pageView.interval)*2);
+		TransformHelp.SetLocalPositionX(pages[JewIndex].transform,pageView.interval);
+		GameObject propPagePrefab = Resources.Load("UI/PropPage") as GameObject;
+		pages[PropIndex] =NGUITools.AddChild(pageView.gameObject,propPagePrefab);
+		TransformHelp.SetLocalPositionX(pages[PropIndex].transform,pageView.interval*2);
 	}
 	
 	public void Back () {

@@ -30,7 +30,7 @@ public class TerrainManager : MonoBehaviour
 		TerrainType.Rock,   // White
 	};
 
-	private  float[] m = new float[4];
+	private  float[] channels = new float[4];
 
 	private void Awake()
 	{
@@ -80,24 +80,24 @@ public class TerrainManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Ties keep the earlier channel, so equal red and green give index 0. Reuses the field m to
-	/// avoid allocating per call.
+	/// Ties keep the earlier channel, so equal red and green give index 0. Reuses the field channels
+	/// to avoid allocating per call.
 	/// </summary>
 	private int GetMaxComponent(Color c)
 	{
-		m[0] = c.r;
-		m[1] = c.g;
-		m[2] = c.b;
-		m[3] = c.a;
+		channels[0] = c.r;
+		channels[1] = c.g;
+		channels[2] = c.b;
+		channels[3] = c.a;
 
 		int idx = 0;
-		float max = m[0];
+		float max = channels[0];
 
-		for (int i = 1; i < m.Length; i++)
+		for (int i = 1; i < channels.Length; i++)
 		{
-			if (m[i] > max)
+			if (channels[i] > max)
 			{
-				max = m[i];
+				max = channels[i];
 				idx = i;
 			}
 		}

@@ -40,7 +40,7 @@ public class TurnTableWin : WindowBase
 		resultIcon.gameObject.SetActiveRecursively(true);
 		resultIcon.spriteName = GameData.GetDropSpriteName(drop);
 		resultNum.text = "+1";
-		AudioManager.Instance.GetDrop();
+		AudioManager.Instance.PlayGetDrop();
 	}
 
 	/// <summary>

@@ -50,10 +50,10 @@ public class UIManager : MonoBehaviour
 		}
 			
 		// Quality maps to LOD 100, 200 or 300, plus one so shaders at exactly that LOD still pass.
-		Shader.globalMaximumLOD = SetShaderQuality() + 1;
+		Shader.globalMaximumLOD = GetShaderLOD() + 1;
 	}
 	
-	private int SetShaderQuality()
+	private int GetShaderLOD()
 	{
 		Quality q = QualityManager.CurrentQuality;
 		if (q == Quality.Low)
@@ -180,9 +180,9 @@ public class UIManager : MonoBehaviour
 	{
 		if (windows[(int)name] == null) 
 		{
-			GameObject go        = Resources.Load("UI/"+name) as GameObject;
-			GameObject preObject = NGUITools.AddChild(gameObject, go);
-			windows[(int)name]   = preObject.GetComponent<WindowBase>();
+			GameObject prefab    = Resources.Load("UI/"+name) as GameObject;
+			GameObject winObject = NGUITools.AddChild(gameObject, prefab);
+			windows[(int)name]   = winObject.GetComponent<WindowBase>();
 		}
 		
 		return windows[(int)name];

@@ -215,11 +215,8 @@ public class WayPointsMgr : MonoBehaviour
 		}
 
 		Vector3 diff        = wayPoints[curIdx]-pos;
-		// This is a signed distance along the segment, not a squared one; it goes negative past
-		// the target.
-		float neededDisSqr   = Vector3.Dot(cacheNormal[curIdx],diff);
-
-		return neededDisSqr;
+		// This is a signed distance along the segment; it goes negative past the target.
+		return Vector3.Dot(cacheNormal[curIdx],diff);
 	}
 
 	public void GetCurrentPathDir(int curIdx, out Vector3 dir)
