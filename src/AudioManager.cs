@@ -89,19 +89,16 @@ public class AudioManager : MonoBehaviour
     }
 
 	public void PlayGetDrop(){
-		AudioClip audioClip = LoadSfx("UI/GetDrop");
-		PlaySfx(audioClip);
+		PlaySfx(LoadSfx("UI/GetDrop"));
 	}
 
 	public void Traffic1(){
-		AudioClip audioClip = LoadSfx("UI/Traffic1");
-		PlaySfx(audioClip);
+		PlaySfx(LoadSfx("UI/Traffic1"));
 	}
 
 
 	public void Traffic2(){
-		AudioClip audioClip = LoadSfx("UI/Traffic2");
-		PlaySfx(audioClip);
+		PlaySfx(LoadSfx("UI/Traffic2"));
 	}
 
     public void SetSfx(bool on)
@@ -231,8 +228,6 @@ public class AudioManager : MonoBehaviour
 	public AudioClip LoadSfx(string name)
 	{
 		MyDebug.Log("[AudioManger] Load Audio : " + name);
-		AudioClip audioClip = Resources.Load(string.Format("Audio/{0}", name)) as AudioClip;
-		
-		return audioClip;
+		return Resources.Load(string.Format("Audio/{0}", name)) as AudioClip;
 	}
 }

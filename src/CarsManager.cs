@@ -188,10 +188,6 @@ public class CarsManager : MonoBehaviour {
                 {
                     return true;
                 }
-                else
-                {
-                    continue;
-                }
             }
         }
 
@@ -476,8 +472,7 @@ public class CarsManager : MonoBehaviour {
 		{
 			Debug.LogError("Car resource not found!");
 		}
-		GameObject car = Instantiate(carAsset) as GameObject;
-		return car;
+		return Instantiate(carAsset) as GameObject;
 	}
 
 	public GameObject LoadCharacter(CharacterName cn)
@@ -488,8 +483,7 @@ public class CarsManager : MonoBehaviour {
 		{
 			Debug.LogError("charAsset resource not found!");
 		}
-		GameObject character = Instantiate(charAsset) as GameObject;
-		return character;
+		return Instantiate(charAsset) as GameObject;
 	}
 
     public GameObject LoadRogdoll(CharacterName cn)
@@ -497,8 +491,7 @@ public class CarsManager : MonoBehaviour {
         string path = GameData.GetRogdollResourceName(cn);
         // Returns the prefab asset, not an instance. Instantiating it is left to
         // CarSetUp.AddRogdoll.
-        GameObject rogdoll = Resources.Load(path) as GameObject;
-        return rogdoll;
+        return Resources.Load(path) as GameObject;
     }
 
     private void UnRegisterCar(int idx)
@@ -528,7 +521,6 @@ public class CarsManager : MonoBehaviour {
 
         tools.SetLayer(CarTools.LAYER_STEALTH);
         tools.SetTransparent();
-        float t = Time.time;
         yield return new WaitForSeconds(2.0f);
         
         tools.ResetMat();

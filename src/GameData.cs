@@ -194,10 +194,8 @@ public class GameData : Singleton<GameData>
 	/// </summary>
 	public static Vector3[] GetCarColors(CarName car)
 	{
-		{
-			CarColors[0] = CarDefaultColors[(int)car];
-			return CarColors;
-		}
+		CarColors[0] = CarDefaultColors[(int)car];
+		return CarColors;
 	}
 	
 	/// <summary>
@@ -205,17 +203,15 @@ public class GameData : Singleton<GameData>
 	/// Alpha is always 1.
 	/// </summary>
 	public static Color GetCarColor(CarName car, int index){
-		{
-			MyDebug.Assert(index >= 0 && index < CarColors.Length);
-			
-			Vector3 color;
-			if(index == 0){
-				color = CarDefaultColors[(int)car];
-			}else{
-				color = CarColors[index];
-			}
-			return new Color(color.x, color.y, color.z, 1f);
+		MyDebug.Assert(index >= 0 && index < CarColors.Length);
+		
+		Vector3 color;
+		if(index == 0){
+			color = CarDefaultColors[(int)car];
+		}else{
+			color = CarColors[index];
 		}
+		return new Color(color.x, color.y, color.z, 1f);
 	}
 
 
@@ -319,8 +315,7 @@ public class GameData : Singleton<GameData>
 
 	public PropType GetCharacterProp(CharacterName cn)
 	{
-		int prop = Instance.characterData[(int)cn].item;
-		return (PropType)prop;
+		return (PropType)Instance.characterData[(int)cn].item;
 	}
 
 	/// <summary>

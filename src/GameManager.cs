@@ -289,18 +289,12 @@ public class GameManager : MonoBehaviour {
 
 	public bool CheckCoinLevel()
 	{
-		if(GameData.Instance.GetGameType() == GameType.Coin && !PlayerData.HasShowCoinTut())
-			return true;
-		else
-			return false;
+		return GameData.Instance.GetGameType() == GameType.Coin && !PlayerData.HasShowCoinTut();
 	}
 	
 	public bool CheckKnockoutLevel()
 	{
-		if(GameData.Instance.GetGameType() == GameType.Knockout && !PlayerData.HasShowKnockoutTut())
-			return true;
-		else
-			return false;
+		return GameData.Instance.GetGameType() == GameType.Knockout && !PlayerData.HasShowKnockoutTut();
 	}
 	
 	public void OnStartPropSelect()

@@ -50,10 +50,7 @@ public class LevelInfo : MonoBehaviour
             if (levelData.gameType == GameType.Coin)
             {
                 ShowStar(-1);
-                if (IsCoinLevelCanPlay())
-                {
-                }
-                else
+                if (!IsCoinLevelCanPlay())
                 {
                     timeCountDown.enabled = true;
                     enabled = true;
@@ -109,9 +106,9 @@ public class LevelInfo : MonoBehaviour
     /// </summary>
     void ShowStar(int starNum)
     {
-        switch (starNum + 1)
+        switch (starNum)
         {
-            case 0:
+            case -1:
                 foreach (var item in stars)
                 {
                     item.active = false;
@@ -121,23 +118,23 @@ public class LevelInfo : MonoBehaviour
                     item.active = false;
                 }
                 break;
-            case 1:
+            case 0:
                 foreach (var item in stars)
                 {
                     item.active = false;
                 }
                 break;
-            case 2:
+            case 1:
                 stars[0].active = false;
                 stars[2].active = false;
                 blueStars[1].active = false;
                 break;
-            case 3:
+            case 2:
                 blueStars[0].active = false;
                 blueStars[1].active = false;
                 stars[2].active = false;
                 break;
-            case 4:
+            case 3:
                     foreach (var item in blueStars)
                 {
                     item.active = false;
@@ -154,11 +151,7 @@ public class LevelInfo : MonoBehaviour
         MyDebug.Log("Onclick!!!!");
         if (levelData.gameType == GameType.Coin)
         {
-            if (IsCoinLevelCanPlay())
-            {
-
-            }
-            else
+            if (!IsCoinLevelCanPlay())
             {
                 // timeSpan was last set in Update, so this is the remaining cooldown as of the
                 // last frame.

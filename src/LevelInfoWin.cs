@@ -81,7 +81,7 @@ public class LevelInfoWin : WindowBase {
         // Same six-per-stage numbering as the level buttons: index 11 reads "2-6".
         int stageIdx = index / 6 + 1;
         int levelIdx = index % 6 + 1;
-        titleLable.text = (stageIdx) + "-" + (levelIdx); 
+        titleLable.text = stageIdx + "-" + levelIdx; 
         miniScene.mainTexture = GameData.Instance.GetSceneTexture(index);
 
         // The mode comes from GameData's current type, not from the levelDatas entry indexed by
@@ -138,9 +138,9 @@ public class LevelInfoWin : WindowBase {
     /// </summary>
     void ShowStar(int starNum)
     {
-        switch (starNum + 1)
+        switch (starNum)
         {
-            case 0:
+            case -1:
                 foreach (var item in yellowStars)
                 {
                     item.active = false;
@@ -150,23 +150,23 @@ public class LevelInfoWin : WindowBase {
                     item.active = false;
                 }
                 break;
-            case 1:
+            case 0:
                 foreach (var item in yellowStars)
                 {
                     item.active = false;
                 }
                 break;
-            case 2:
+            case 1:
                 yellowStars[0].active = false;
                 yellowStars[2].active = false;
                 blueStars[1].active = false;
                 break;
-            case 3:
+            case 2:
                 blueStars[0].active = false;
                 blueStars[1].active = false;
                 yellowStars[2].active = false;
                 break;
-            case 4:
+            case 3:
                 foreach (var item in blueStars)
                 {
                     item.active = false;

@@ -130,8 +130,7 @@ public class PlayerData
 		// opens every level.
 		if(!MyDebug.AllLevelOpen){
 			int lockStar = GameData.Instance.GetLevelNeedStars(lv);
-			int starCount = Stars;
-			return starCount < lockStar;
+			return Stars < lockStar;
 		}else{
 			return false;
 		}
@@ -560,8 +559,7 @@ public class PlayerTutorialData
 	{
 		get
 		{
-			int v = PlayerPrefs.GetInt("PlayerTutorialState", 0);
-			return (PlayerTutorialState)v;
+			return (PlayerTutorialState)PlayerPrefs.GetInt("PlayerTutorialState", 0);
 		}
 		private set
 		{

@@ -36,15 +36,15 @@ public class PopupWin : WindowBase
         // coinLvCDMinutes 75 shows 01:15.
         if (contentType == PopWinContent.CoinLvCD)
         {
-            ok.gameObject.SetActiveRecursively(true);
-            yes.gameObject.SetActiveRecursively(false);
-            no.gameObject.SetActiveRecursively(false);
+            ok.SetActiveRecursively(true);
+            yes.SetActiveRecursively(false);
+            no.SetActiveRecursively(false);
             content.text = string.Format(contentStr[(int)contentType], coinLvCDMinutes / 60, coinLvCDMinutes % 60);
             return;
         }
-        ok.gameObject.SetActiveRecursively(false);
-        yes.gameObject.SetActiveRecursively(true);
-        no.gameObject.SetActiveRecursively(true);
+        ok.SetActiveRecursively(false);
+        yes.SetActiveRecursively(true);
+        no.SetActiveRecursively(true);
         content.text = string.Format(contentStr[(int)contentType], energyPrice);
     }
 

@@ -25,24 +25,22 @@ public class QualityManager  {
 	}
 	static void DetectQuality()
 	{
-		{
-			hasInit = true;
-			
-			Quality mQuality = GetMemoryQuality();
-			Quality gQuality = GetGMemoryQuality();
-			
-			// Graphics memory lower than system memory drops quality by 100 enum units, which
-			// assumes Quality values are spaced 100 apart.
-			if(gQuality < mQuality)
-				currentQuality = mQuality - 100;
-			else
-				currentQuality = mQuality;
-			
-			MyDebug.Print(currentQuality.ToString());
-			MyDebug.Log("Quality :" + currentQuality);
-			MyDebug.Log("Mem: " + SystemInfo.systemMemorySize);
-			MyDebug.Log("Graphic Mem :" + SystemInfo.graphicsMemorySize );
-		}
+		hasInit = true;
+		
+		Quality mQuality = GetMemoryQuality();
+		Quality gQuality = GetGMemoryQuality();
+		
+		// Graphics memory lower than system memory drops quality by 100 enum units, which
+		// assumes Quality values are spaced 100 apart.
+		if(gQuality < mQuality)
+			currentQuality = mQuality - 100;
+		else
+			currentQuality = mQuality;
+		
+		MyDebug.Print(currentQuality.ToString());
+		MyDebug.Log("Quality :" + currentQuality);
+		MyDebug.Log("Mem: " + SystemInfo.systemMemorySize);
+		MyDebug.Log("Graphic Mem :" + SystemInfo.graphicsMemorySize );
 	}
 	
 	static public Quality GetMemoryQuality()

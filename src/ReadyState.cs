@@ -27,9 +27,8 @@ public class ReadyState : FSMState
 	}
 	public override void OnMessage(Telegram gram)
 	{
-		CarMessageType type = gram.type;
 		// Other message types are ignored while waiting.
-		switch(type){
+		switch(gram.type){
 			case CarMessageType.Go:
 				MyDebug.Log("Message Go!");
 				aiPlayer.SetTransition(Transition.StartRacing);	

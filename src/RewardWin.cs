@@ -241,7 +241,7 @@ public class RewardWin: WindowBase {
 		
 		// pos indexes starBoomPositions, so it must be 0..2, matching the three star slots.
 		starBoom.transform.position=starBoomPositions[pos];
-		starBoom.gameObject.active=true;
+		starBoom.active=true;
 		
 		starBoom.GetComponent<ParticleSystem>().Play();
 	}

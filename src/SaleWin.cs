@@ -5,7 +5,7 @@ public class SaleWin :WindowBase{
 	
 	public UILabel leftSaleTime;
 	
-	private System.DateTime endTick;
+	private DateTime endTick;
 	private TimeSpan timeSpan;
 	
     public void Start (){

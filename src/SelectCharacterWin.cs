@@ -58,8 +58,8 @@ public class SelectCharacterWin: WindowBase {
 		PropType propType=GameData.Instance.GetCharacterProp(charName);
 		characterProp.spriteName = propIconName[(int)propType];
 		// propData is zero-based while PropType starts at 1, hence the minus one.
-		propName.text = (GameData.Instance.propData[(int)propType-1]).name.ToLower();
-		propDescription.text = (GameData.Instance.propData[(int)propType-1]).introduce.ToLower();
+		propName.text = GameData.Instance.propData[(int)propType-1].name.ToLower();
+		propDescription.text = GameData.Instance.propData[(int)propType-1].introduce.ToLower();
 	}
 	
 	public override void OnEscape ()
@@ -84,7 +84,7 @@ public class SelectCharacterWin: WindowBase {
 	
 	public void  BuyUseCoin (){
 		int needCoin = GameData.Instance.GetCharacterCoin(charName);
-		if(PlayerData.  Coin>=needCoin){
+		if(PlayerData.Coin>=needCoin){
 			// UseCoin may still refuse; the analytics event is sent either way.
 			if(PlayerData.UseCoin(needCoin)){
 				PlayerData.BuyCharacter(charName);

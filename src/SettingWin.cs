@@ -17,7 +17,7 @@ public class SettingWin: WindowBase {
 	}
 	
 	public void  Right (){
-		currentIdx =(++currentIdx)%textures.Length;
+		currentIdx =(currentIdx+1)%textures.Length;
 		ShowTexture();
 	}
 	

@@ -4,7 +4,7 @@ public class TerrainManager : MonoBehaviour
 {
 	public static TerrainManager Instance{get;private set;}
 
-	private UnityEngine.Transform terrainTransform;
+	private Transform terrainTransform;
 	private Texture2D             controlTexture;
 
 	/// <summary>

@@ -525,8 +525,7 @@ public class UIManager : MonoBehaviour
 		win.ShowStartProps();
 		SetObjectTutorialLayer(win.startProps.gameObject);
 
-		StartProp[] props = win.startProps.props;
-		foreach (var p in props)
+		foreach (var p in win.startProps.props)
 		{
 			// Any one prop click ends the tutorial step and unhooks the handler from all props.
 			UIEventListener.Get(p.gameObject).onClick += TutorialStartPropClick;
@@ -538,8 +537,7 @@ public class UIManager : MonoBehaviour
 		var win = GetWindow(WindowName.GameUI).GetComponent<GameUIWin>();
 		SetBackObjectLayer(win.startProps.gameObject, win.gameObject.layer);
 
-		StartProp[] props = win.startProps.props;
-		foreach (var p in props)
+		foreach (var p in win.startProps.props)
 		{
 			UIEventListener.Get(p.gameObject).onClick -= TutorialStartPropClick;
 		}
