@@ -363,8 +363,8 @@ public class CarTools : MonoBehaviour
 			yield return new WaitForSeconds(1.5f);
 		
 		float time = 0f;
-		// Waits while other active karts are within 9 units, but for no more than about 3 seconds
-		// (30 checks of 0.1 s). After that it respawns anyway.
+		// Waits while other active karts are within 3 units (9 is the squared distance), but for no
+		// more than about 3 seconds (30 checks of 0.1 s). After that it respawns anyway.
 		while(CarsManager.Instance.IsActiveCarsAround(this.gameObject, 9f))
 		{
 			MyDebug.Log("Cann't Relive, CarsAround..., wait... ");

@@ -81,7 +81,7 @@ public class DialogWin : WindowBase
 			case TutorialShowType.ShowCarUpdateInfo:
 				Close();
 				UIManager.Instance.TutorialShowCarUpdate();
-				ResumeOnClick(UIManager.Instance.GetWindow(WindowName.CarData).GetComponent<CarData>().items[1].GetComponent<CarUpateItem>().info);
+				ResumeOnClick(UIManager.Instance.GetWindow(WindowName.CarData).GetComponent<CarData>().items[(int)CarUpadeteType.MaxSpeed].GetComponent<CarUpateItem>().info);
 				break;
 			case TutorialShowType.ShowAddDrop:
 				Close();

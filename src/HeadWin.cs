@@ -99,7 +99,7 @@ public class HeadWin : WindowBase
 
         // Time to the next single point, taking 900 s per point: 2000 s to full gives 2000 % 900 =
         // 200 s, shown as "03:20".
-        int seconds = (int)(gap.TotalSeconds) % 900;
+        int seconds = (int)(gap.TotalSeconds) % (EnergyManager.EnergyRefreshMinute * 60);
 
         EnergyTimeLeft.text = string.Format("{0:00}:{1:00}", seconds / 60, seconds % 60);
         energyTimeBG.enabled = true ;

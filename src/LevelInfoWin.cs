@@ -84,8 +84,6 @@ public class LevelInfoWin : WindowBase {
         titleLable.text = stageIdx + "-" + levelIdx; 
         miniScene.mainTexture = GameData.Instance.GetSceneTexture(index);
 
-        // The mode comes from GameData's current type, not from the levelDatas entry indexed by
-        // SelectedLevel.
         GameType gameType = GameData.Instance.GetGameType();
         switch (gameType)
         {

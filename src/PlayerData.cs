@@ -138,8 +138,8 @@ public class PlayerData
 
 	public static bool HasBuyCar(CarName car)
 	{
-		// The car with value 0 counts as owned without a purchase.
-		if (car == 0)
+		// The first car counts as owned without a purchase.
+		if (car == CarName.BeachCar)
 		{
 			return true;
 		}
@@ -171,8 +171,8 @@ public class PlayerData
 
 	public static bool HasBuyCharacter(CharacterName cn)
 	{
-		// The character with value 0 counts as owned without a purchase.
-		if (cn == 0)
+		// The first character counts as owned without a purchase.
+		if (cn == CharacterName.Lighting)
 		{
 			return true;
 		}
@@ -522,7 +522,7 @@ public class PlayerData
 	}
 	#endregion
 
-	#region First DropOut Engineer
+	#region First Knockout
 	public static bool HasShowKnockoutTut()
 	{
 		return PlayerPrefs.GetInt("HasShowKnockoutTut", 0) == 1;

@@ -9,7 +9,7 @@ public class SceneManager {
     /// <summary>
     /// Scene index 0 is the UI scene, matching UILevel.
     /// </summary>
-    public static bool isUIScene { get { return (Application.loadedLevel == 0); } }
+    public static bool isUIScene { get { return (Application.loadedLevel == UILevel); } }
 	
     /// <summary>
     /// Every scene switch passes through the Loading scene, which reads NextSceneLevel.
@@ -26,7 +26,7 @@ public class SceneManager {
     }
 
     public static SceneMusicType GetMusicType(int lv) {
-        if (lv == 0) {
+        if (lv == UILevel) {
             return SceneMusicType.UI;
         } else if (lv == 8 || lv == 9) {
             return SceneMusicType.Black;

@@ -62,8 +62,8 @@ public class TutorialData {
     };
 
     /// <summary>
-    /// Boss stages, one-based. GetBossLine compares against lv + 1, so lv appears to be a
-    /// zero-based level index.
+    /// Boss stages, one-based. GetBossLine compares against lv + 1, since lv is the zero-based
+    /// level index.
     /// </summary>
     static int[] bossLvs = new int[] { 12, 24, 36, 48, 60 };
 
@@ -129,7 +129,7 @@ public class TutorialData {
     public static string GetBossLine(int lv, BossLineType type) 
     {
         int step = 0;
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < bossLvs.Length; i++)
         {
             if (bossLvs[i] - 1 == lv)
             {

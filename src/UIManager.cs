@@ -434,7 +434,7 @@ public class UIManager : MonoBehaviour
 	
 	public void TutorialShowCarUpdate()
 	{
-		GameObject go = GetWindow(WindowName.CarData).GetComponent<CarData>().items[1].GetComponent<CarUpateItem>().info;
+		GameObject go = GetWindow(WindowName.CarData).GetComponent<CarData>().items[(int)CarUpadeteType.MaxSpeed].GetComponent<CarUpateItem>().info;
 		SetObjectTutorialLayer(go);
 		UIEventListener.Get(go).onClick += TutorialOnClick;
 	}
