@@ -11,7 +11,7 @@ public static class Display
 	/// <summary>Higher draws on top: the tutorial layer, then popup 2, popup 1, the rest.</summary>
 	static int Rank(GameObject go)
 	{
-		string layer = Settings.LayerName(go.layer);
+		string layer = LayerMask.LayerToName(go.layer);
 		return layer == LayerName.TutorialLayer ? 3 : layer == LayerName.Popup2Layer ? 2 : layer == LayerName.Popup1Layer ? 1 : 0;
 	}
 
@@ -32,9 +32,10 @@ public static class Display
 	static bool Clipped(Transform t)
 	{
 		UIPanel panel = t.GetComponentInParent<UIPanel>();
-		if (panel == null || panel.clipSize.x == 0f) return false;
+		Vector4 r = panel == null ? new Vector4() : panel.baseClipRegion;
+		if (r.z == 0f) return false;
 		Vector3 p = panel.transform.InverseTransformPoint(t.position);
-		return Math.Abs(p.x - panel.clipOffset.x) > panel.clipSize.x / 2f || Math.Abs(p.y - panel.clipOffset.y) > panel.clipSize.y / 2f;
+		return Math.Abs(p.x - panel.clipOffset.x - r.x) > r.z / 2f || Math.Abs(p.y - panel.clipOffset.y - r.y) > r.w / 2f;
 	}
 
 	/// <summary>The lines of the screen, and the click targets under the names shown.</summary>

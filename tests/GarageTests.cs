@@ -57,8 +57,7 @@ public class GarageTests
 	{
 		string prefs = SavedPrefs.TutorialDone(() =>
 		{
-			PlayerData.AddCarLv(CarName.RocketCar, CarUpadeteType.MaxSpeed);
-			for (int i = 0; i < 8; i++) PlayerData.AddCarLv(CarName.RocketCar, CarUpadeteType.MaxSpeed);
+			for (int i = 0; i < 9; i++) PlayerData.AddCarLv(CarName.RocketCar, CarUpadeteType.MaxSpeed);
 		});
 		string noParts = Run(prefs, "click Info#2", "click LevelUp", "show");
 		Assert.Contains("label Content: 缺少汽车零件", HostRun.LastScreen(noParts));

@@ -57,7 +57,7 @@ public class MenuTests
 		});
 		string output = HostRun.Run(prefs, Boot, "click Close", "click Play", "click Mission", "wait 0.1", "show",
 			"drag DragArea -300", "wait 1", "show", "click Right", "wait 1", "click Left", "wait 1", "click Left", "wait 1", "show", "quit");
-		string first = output.Substring(output.IndexOf("> show"), output.IndexOf("> drag") - output.IndexOf("> show"));
+		string first = HostRun.Between(output, "> show", "> drag");
 		Assert.Contains("label Label: 1-4", first);
 		Assert.Contains("button Level#4", first);
 		Assert.Contains("label StarNeed: 4", first);

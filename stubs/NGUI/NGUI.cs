@@ -27,11 +27,11 @@ public class UITexture : UIWidget
 	public Texture mainTexture;
 }
 
-/// <summary>Clips its widgets to clipSize (NGUI's clip region) centred on clipOffset; a zero size clips nothing.</summary>
+/// <summary>Clips its widgets to baseClipRegion (centre x, y and size z, w) moved by clipOffset; a zero size clips nothing.</summary>
 public class UIPanel : MonoBehaviour
 {
 	public Vector2 clipOffset;
-	public Vector2 clipSize;
+	public Vector4 baseClipRegion;
 }
 
 [System.Serializable]

@@ -12,7 +12,6 @@ namespace UnityEngine
 	{
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeSelfFlag = true;
-		internal bool isPrefab;
 		internal bool live;
 		internal bool keepOnLoad;
 		public int layer;

@@ -41,7 +41,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				Vector3 half = Vector3.Scale(size, WorldScale(transform)) * 0.5f, e = Vector3.zero;
+				Vector3 half = Vector3.Scale(size, transform.lossyScale) * 0.5f, e = Vector3.zero;
 				Quaternion r = transform.rotation;
 				foreach (Vector3 axis in new[] { Vector3.right * half.x, Vector3.up * half.y, Vector3.forward * half.z })
 				{
@@ -50,11 +50,6 @@ namespace UnityEngine
 				}
 				return e;
 			}
-		}
-		internal static Vector3 WorldScale(Transform t)
-		{
-			Vector3 s = t.localScale;
-			return t.parent == null ? s : Vector3.Scale(WorldScale(t.parent), s);
 		}
 	}
 
@@ -67,7 +62,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				Vector3 s = BoxCollider.WorldScale(transform);
+				Vector3 s = transform.lossyScale;
 				return radius * Mathf.Max(Math.Abs(s.x), Mathf.Max(Math.Abs(s.y), Math.Abs(s.z)));
 			}
 		}
@@ -88,6 +83,7 @@ namespace UnityEngine
 		public static implicit operator int(LayerMask m) { return m.value; }
 		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
 		public static int NameToLayer(string layerName) { return Settings.Layer(layerName); }
+		public static string LayerToName(int layer) { return Settings.layers.FirstOrDefault(p => p.Value == layer).Key; }
 	}
 
 	public static class Physics

@@ -79,7 +79,7 @@ namespace UnityEngine
 	/// <summary>The project's settings file: layer names and the scene list.</summary>
 	public static class Settings
 	{
-		static Dictionary<string, int> layers = new Dictionary<string, int>();
+		internal static Dictionary<string, int> layers = new Dictionary<string, int>();
 		internal static List<string> scenes = new List<string>();
 
 		public static void Load(string path)
@@ -94,10 +94,6 @@ namespace UnityEngine
 		{
 			int layer;
 			return layers.TryGetValue(name, out layer) ? layer : -1;
-		}
-		public static string LayerName(int layer)
-		{
-			return layers.FirstOrDefault(p => p.Value == layer).Key;
 		}
 		public static int Scene(string name) { return scenes.IndexOf(name); }
 	}

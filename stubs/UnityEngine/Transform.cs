@@ -42,7 +42,7 @@ namespace UnityEngine
 			return null;
 		}
 
-		Vector3 lossyScale
+		public Vector3 lossyScale
 		{
 			get { return parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); }
 		}
