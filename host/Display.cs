@@ -32,8 +32,8 @@ public static class Display
 	static bool Clipped(Transform t)
 	{
 		UIPanel panel = t.GetComponentInParent<UIPanel>();
-		Vector4 r = panel == null ? new Vector4() : panel.baseClipRegion;
-		if (r.z == 0f) return false;
+		if (panel == null || panel.baseClipRegion.z == 0f) return false;
+		Vector4 r = panel.baseClipRegion;
 		Vector3 p = panel.transform.InverseTransformPoint(t.position);
 		return Math.Abs(p.x - panel.clipOffset.x - r.x) > r.z / 2f || Math.Abs(p.y - panel.clipOffset.y - r.y) > r.w / 2f;
 	}
